@@ -1,0 +1,27 @@
+namespace model
+{
+	public class Pos
+	{
+		private float x;
+		private float y;
+		private float z;
+		public Pos(float x, float y, float z)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = z;
+		}
+		public float getX()
+		{
+			return this.x;
+		}
+		public float getY()
+		{
+			return this.y;
+		}
+		public float getZ()
+		{
+			return this.z;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+namespace scene
+{
+	public class AdsChartboost : AdsFullScreenBase
+	{
+	}
+}

@@ -1,0 +1,4 @@
+namespace scene {
+    class CameraTransitionPathFlyThrough : CameraTransitionPathBuilder {
+    }
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+using model;
+
+namespace scene
+{
+    public class ObjectAnimatorRotateRepeat : ObjectAnimator
+    {
+        public SceneAxis rotateAxis;
+
+        public ObjectAnimatorRotateRepeat()
+        {
+        }
+
+        protected override void UpdateAnimation()
+        {
+            float step = animationStep;
+            float factor = Mathf.Sin(step * Mathf.PI * 2 / MAX_STEP);
+            float angle = animationRatio * 180 * factor;
+
+            //---
+
+            Quaternion newRot = new Quaternion(startRotation.x, startRotation.y, startRotation.z, startRotation.w);
+
+            if (rotateAxis == SceneAxis.X)
+            {
+                newRot = Quaternion.RotateTowards(newRot, Quaternion.AngleAxis(angle, Vector3.right), 180);
+            }
+            else if (rotateAxis == SceneAxis.Y)
+            {
+                newRot = Quaternion.RotateTowards(newRot, Quaternion.AngleAxis(angle, Vector3.up), 180);
+            }
+            else if (rotateAxis == SceneAxis.Z)
+            {
+                newRot = Quaternion.RotateTowards(newRot, Quaternion.AngleAxis(angle, Vector3.forward), 180);
+            }
+
+            transform.localRotation = newRot;
+        }
+
+        protected override void copyToAux(ObjectAnimator newObjectAnimator)
+        {
+            ((ObjectAnimatorRotateRepeat)newObjectAnimator).rotateAxis = rotateAxis;
+        }
+    }
+}
