@@ -3,9 +3,6 @@ namespace scene
 	using UnityEngine;
 	using System.Collections.Generic;
 	using model;
-	using scene.assembler;
-	using scene.achievement;
-	using scene.quest;
 
 	public class LevelFactoryWater
 	{

@@ -92,7 +92,7 @@ namespace model
             addManager(new LevelManagerRemove());
         }
 
-        public LevelObject addObject(LevelObject levelObject, int col, int row, int floor)
+        public LevelObject addObject(LevelObject levelObject, int col, int row, int floor = 0)
         {
             return addObject(levelObject, col, row, floor, null, EDirection.UNDEFINED, ESpeedType.UNDEFINED, 0);
         }

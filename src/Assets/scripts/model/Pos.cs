@@ -5,7 +5,7 @@ namespace model
 		private float x;
 		private float y;
 		private float z;
-		public Pos(float x, float y, float z)
+		public Pos(float x, float y, float z = 0)
 		{
 			this.x = x;
 			this.y = y;

@@ -1,0 +1,9 @@
+namespace model
+{
+	public enum EAlign
+	{
+		LEFT,
+		CENTER,
+		RIGHT,
+	}
+}

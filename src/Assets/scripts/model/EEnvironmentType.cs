@@ -1,0 +1,11 @@
+namespace model
+{
+	public enum EEnvironmentType
+	{
+		TUTORIAL,
+		FIRE,
+		ICE,
+		LIGHTNING,
+		WATER,
+	}
+}

@@ -1,0 +1,8 @@
+namespace model
+{
+	public enum EInputType
+	{
+		NONE,
+		RELEASED,
+	}
+}

@@ -1,0 +1,9 @@
+namespace model
+{
+	public enum EPointerType
+	{
+		HAND,
+		MOVING_HAND,
+		ARROW,
+	}
+}

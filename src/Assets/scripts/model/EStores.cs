@@ -1,0 +1,18 @@
+namespace model
+{
+	public enum EStores
+	{
+		Test,
+		AppleAppStore,
+		MacAppStore,
+		GooglePlay,
+		GalaxyApps,
+		AmazonApps,
+		Aptoide,
+		LGWorld,
+		CloudMoolah,
+		WindowsStore,
+		TizenStore,
+		Kongregate,
+	}
+}

@@ -1,0 +1,11 @@
+namespace model
+{
+	public enum ETipType
+	{
+		LEVEL,
+		MENU,
+		INFO,
+		AVAILABLE,
+		UNAVAILABLE,
+	}
+}

@@ -1,0 +1,6 @@
+namespace model
+{
+	public enum HAlignType
+	{
+	}
+}
