@@ -71,7 +71,7 @@ namespace scene
 				GameObject objMain = GameObject.Find("MainObject");
 				SceneObject sceneObject = objMain.GetComponent<SceneObject>();
 
-				if(GameFlow.prompt != scene.CameraPromptState.CLOSED)
+				if(GameFlow.prompt != EPromptButtons.NONE)
 				{
 					scene.ScenePrompt.closePrompt();
 					return;

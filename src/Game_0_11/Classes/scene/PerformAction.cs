@@ -279,7 +279,7 @@ namespace scene {
 				sceneMoreGamesManager.showHideMoreGames();
 			} else if (action == GameAction.EXIT_PROMPT) {
 				if (PlatformSpecifics.canExit()) {
-					if (GameFlow.prompt != EPrompts.NONE) {
+					if (GameFlow.prompt != EPromptButtons.NONE) {
 						ScenePrompt.closePrompt();
 					} else {
 						ScenePrompt.prepareAndShowPromptBad("PROMPT_EXIT_1", "PROMPT_EXIT_2", GameAction.EXIT, 0, 0);
@@ -319,7 +319,7 @@ namespace scene {
 				swapGameObjects(null, "ButtonInventory", true);
 				changeBackRetryButtons();
 			} else if (action == GameAction.LEVEL_PAUSE_BACK_PROMPT) {
-				if (GameFlow.prompt != EPrompts.NONE) {
+				if (GameFlow.prompt != EPromptButtons.NONE) {
 					ScenePrompt.closePrompt();
 				} else {
 
@@ -516,7 +516,7 @@ namespace scene {
 					ScenePrompt.prepareAndShowPromptBad("INVALID_CODE_1", string.Empty, GameAction.CLOSE_PROMPT, 0, 0);
 				}
 			} else if (action == GameAction.LEVEL_PAUSE_RETRY_PROMPT) {
-				if (GameFlow.prompt != EPrompts.NONE) {
+				if (GameFlow.prompt != EPromptButtons.NONE) {
 					ScenePrompt.closePrompt();
 				} else {
 					clearLevelTips();

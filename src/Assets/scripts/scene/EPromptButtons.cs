@@ -1,0 +1,11 @@
+namespace scene
+{
+	public enum EPromptButtons
+	{
+		NONE,
+		OK,
+		NOK,
+		OK_NOK,
+		INFO,
+	}
+}

@@ -1,0 +1,9 @@
+namespace scene
+{
+	public enum SceneAxis
+	{
+		X,
+		Y,
+		Z,
+	}
+}
