@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using model;
+using scene;
 using Xunit;
 
 namespace Bombastic.Tests
@@ -21,6 +22,23 @@ namespace Bombastic.Tests
 			Level level = LevelPlay.build(levelId, true);
 			LevelPlay.run(level, LevelPlay.solutionMoves(level));
 			Assert.True(level.isEndedSuccess(), "level " + levelId + " did not end in success");
+		}
+	
+		[Fact]
+		public void EveryLevelBuildsWithItsTipsInEnglish()
+		{
+			for (int levelId = 1; levelId <= 42; levelId++)
+			{
+				Level level = LevelFactory.getLevel(new Inventory(), new List<string>(), levelId, true);
+				if (level.getTips() == null)
+				{
+					continue;
+				}
+				foreach (Tip tip in level.getTips().getTips())
+				{
+					Assert.NotNull(TextsManager.getTexts(tip.getTextKey()));
+				}
+			}
 		}
 	}
 }
