@@ -4,28 +4,39 @@ using scene;
 
 namespace Bombastic.Tests
 {
-	// Plays a level as a player does: the solution's inventory items selected, its toolbar items
-	// placed on its spots (those whose spots only open at the start are placed as soon as they can),
-	// then the level runs step by step until it ends.
+	// Plays a level as a player does: the solution's inventory items earned and selected (as Configs.loadItems
+	// gives them: earned items are current objects, selected ones new objects, at most 3), locked toolbar items
+	// of the solution bought (gem shop "GTI" + levelId), then the solution's toolbar items placed on its spots
+	// while the ball rolls. A spot can take an item only while no ball is within a cell of it, so a player places
+	// an item either as soon as the spot can take it or after the ball has gone past that spot a few times;
+	// the player tries the earliest placements first, as one retries a level.
 	public static class LevelPlay
 	{
 		public const int MAX_STEPS = 20000;
+		public const int MAX_PASSES = 3;
 
 		public static Level build(int levelId, bool withSolutionInventory)
 		{
 			Inventory inventory = new Inventory();
-			if (withSolutionInventory)
+			inventory.computeMaxNewObjects();
+			List<string> gemShop = new List<string>();
+			Level level = LevelFactory.getLevel(null, gemShop, levelId, false);
+			if (withSolutionInventory && level.getSolutionInventoryObjects() != null)
 			{
-				List<LevelObject> items = LevelFactory.getLevel(null, new List<string>(), levelId, false).getSolutionInventoryObjects();
-				if (items != null)
+				foreach (LevelObject item in level.getSolutionInventoryObjects())
 				{
-					foreach (LevelObject item in items)
-					{
-						inventory.addNewObject(item);
-					}
+					inventory.addCurrentObject(item);
+					inventory.addNewObject(item);
 				}
 			}
-			return LevelFactory.getLevel(inventory, new List<string>(), levelId, false);
+			foreach (KeyValuePair<LevelObject, LevelObjectSpot> move in solutionMoves(level))
+			{
+				if (!move.Key.isActive() && !gemShop.Contains(Inventory.GET_TOOLBAR_ITEM_NAME + levelId))
+				{
+					gemShop.Add(Inventory.GET_TOOLBAR_ITEM_NAME + levelId);
+				}
+			}
+			return LevelFactory.getLevel(inventory, gemShop, levelId, false);
 		}
 
 		public static List<KeyValuePair<LevelObject, LevelObjectSpot>> solutionMoves(Level level)
@@ -41,26 +52,100 @@ namespace Bombastic.Tests
 			return moves;
 		}
 
+		// Plays the level with its solution, trying the placements from the earliest on; returns the level played last.
+		public static Level play(int levelId)
+		{
+			int count = solutionMoves(build(levelId, true)).Count;
+			Level level = null;
+			for (int total = 0; total <= count * MAX_PASSES; total++)
+			{
+				foreach (int[] passes in passesSummingTo(count, total))
+				{
+					level = build(levelId, true);
+					run(level, solutionMoves(level), passes);
+					if (level.isEndedSuccess())
+					{
+						return level;
+					}
+				}
+			}
+			return level;
+		}
+
 		public static int run(Level level, List<KeyValuePair<LevelObject, LevelObjectSpot>> moves)
 		{
-			List<KeyValuePair<LevelObject, LevelObjectSpot>> left = new List<KeyValuePair<LevelObject, LevelObjectSpot>>(moves);
-			place(level, left);
+			return run(level, moves, new int[moves.Count]);
+		}
+
+		// passes[i]: how many times the ball goes past the spot of move i before the player places its item
+		public static int run(Level level, List<KeyValuePair<LevelObject, LevelObjectSpot>> moves, int[] passes)
+		{
+			int[] seen = new int[moves.Count];
+			bool[] near = new bool[moves.Count];
+			bool[] placed = new bool[moves.Count];
+			place(level, moves, passes, seen, placed);
 			level.setPaused(false);
 			int steps = 0;
 			while (!level.isEnded() && steps < MAX_STEPS)
 			{
-				place(level, left);
+				place(level, moves, passes, seen, placed);
 				level.update(null, false);
+				for (int i = 0; i < moves.Count; i++)
+				{
+					bool nowNear = ballNear(level, moves[i].Value);
+					if (near[i] && !nowNear)
+					{
+						seen[i]++;
+					}
+					near[i] = nowNear;
+				}
 				steps++;
 			}
 			return steps;
 		}
 
-		private static void place(Level level, List<KeyValuePair<LevelObject, LevelObjectSpot>> left)
+		private static void place(Level level, List<KeyValuePair<LevelObject, LevelObjectSpot>> moves, int[] passes, int[] seen, bool[] placed)
 		{
-			while (left.Count > 0 && level.addObjectFromToolbar(left[0].Value, left[0].Key))
+			for (int i = 0; i < moves.Count; i++)
 			{
-				left.RemoveAt(0);
+				if (!placed[i] && seen[i] >= passes[i] && level.addObjectFromToolbar(moves[i].Value, moves[i].Key))
+				{
+					placed[i] = true;
+				}
+			}
+		}
+
+		private static bool ballNear(Level level, LevelObjectSpot spot)
+		{
+			foreach (LevelObjectBall ball in level.getLevelObjectsBalls())
+			{
+				if (System.Math.Abs(ball.getX() - spot.getX()) < level.getCellSize() && System.Math.Abs(ball.getY() - spot.getY()) < level.getCellSize())
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		private static IEnumerable<int[]> passesSummingTo(int count, int total)
+		{
+			if (count == 0)
+			{
+				if (total == 0)
+				{
+					yield return new int[0];
+				}
+				yield break;
+			}
+			for (int first = 0; first <= System.Math.Min(total, MAX_PASSES); first++)
+			{
+				foreach (int[] rest in passesSummingTo(count - 1, total - first))
+				{
+					int[] passes = new int[count];
+					passes[0] = first;
+					rest.CopyTo(passes, 1);
+					yield return passes;
+				}
 			}
 		}
 	}

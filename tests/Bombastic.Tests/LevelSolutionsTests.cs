@@ -18,8 +18,7 @@ namespace Bombastic.Tests
 		[MemberData(nameof(AllLevels))]
 		public void EveryLevelEndsInSuccessWithItsSolution(int levelId)
 		{
-			Level level = LevelPlay.build(levelId, true);
-			LevelPlay.run(level, LevelPlay.solutionMoves(level));
+			Level level = LevelPlay.play(levelId);
 			Assert.True(level.isEndedSuccess(), "level " + levelId + " did not end in success");
 		}
 	}
