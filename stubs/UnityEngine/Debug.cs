@@ -8,5 +8,11 @@ namespace UnityEngine
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void LogError(object message) { Console.WriteLine(message); }
 		public static void LogWarning(object message) { Console.WriteLine(message); }
+
+		// as Unity's console shows an exception: type, message, stack
+		public static void LogException(Exception e)
+		{
+			Console.WriteLine(e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
+		}
 	}
 }

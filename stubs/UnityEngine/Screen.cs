@@ -1,0 +1,22 @@
+// Stand-in for UnityEngine.Screen, SleepTimeout and SystemInfo (Unity is not rebuilt here): a 1280x720 screen.
+namespace UnityEngine
+{
+	public static class Screen
+	{
+		public static int width = 1280;
+		public static int height = 720;
+		public static float dpi = 160f;
+		public static int sleepTimeout = SleepTimeout.SystemSetting;
+	}
+
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+
+	public static class SystemInfo
+	{
+		public static int systemMemorySize = 2048;
+	}
+}
