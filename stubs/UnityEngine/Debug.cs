@@ -12,7 +12,14 @@ namespace UnityEngine
 		// as Unity's console shows an exception: type, message, stack
 		public static void LogException(Exception e)
 		{
-			Console.WriteLine(e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
+			Console.WriteLine(e.GetType().Name + ": " + e.Message);
+			foreach (string line in (e.StackTrace ?? "").Split('\n'))
+			{
+				if (!line.Contains("System.Reflection.") && !line.Contains("InvokeStub_"))
+				{
+					Console.WriteLine(line.TrimEnd());
+				}
+			}
 		}
 	}
 }

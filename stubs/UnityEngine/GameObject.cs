@@ -132,7 +132,8 @@ namespace UnityEngine
 			Component c = FindComponent(type);
 			if (ReferenceEquals(c, null) && placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
 			{
-				c = AddComponent(type);
+				// Unity adds no bare Renderer or Collider: the blank one is the usual kind
+				c = AddComponent(type == typeof(Renderer) ? typeof(MeshRenderer) : (type == typeof(Collider) ? typeof(BoxCollider) : type));
 			}
 			return c;
 		}

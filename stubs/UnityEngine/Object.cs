@@ -134,6 +134,21 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
+			return Clone(original, false, Vector3.zero, Quaternion.identity);
+		}
+
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		{
+			return Clone(original, true, position, rotation);
+		}
+
+		public static T Instantiate<T>(T original) where T : Object
+		{
+			return (T)Instantiate((Object)original);
+		}
+
+		private static Object Clone(Object original, bool placed, Vector3 position, Quaternion rotation)
+		{
 			if (IsNull(original))
 			{
 				throw new ArgumentException("The Object you want to instantiate is null.");
@@ -151,8 +166,12 @@ namespace UnityEngine
 				go = comp.gameObject;
 			}
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-			GameObject clone = CloneTree(go, null, map);
-			clone.name = go.name + "(Clone)";
+			GameObject clone = CloneTree(go, null, map, go.name + "(Clone)");
+			if (placed)
+			{
+				clone.transform.position = position;
+				clone.transform.rotation = rotation;
+			}
 			foreach (KeyValuePair<Object, Object> pair in map)
 			{
 				if (pair.Key is Component && !(pair.Key is Transform))
@@ -164,26 +183,9 @@ namespace UnityEngine
 			return ReferenceEquals(comp, null) ? clone : (Object)map[comp];
 		}
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		private static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map, string name)
 		{
-			Object copy = Instantiate(original);
-			Transform t = copy is GameObject ? ((GameObject)copy).transform : (copy is Component ? ((Component)copy).transform : null);
-			if (!ReferenceEquals(t, null))
-			{
-				t.position = position;
-				t.rotation = rotation;
-			}
-			return copy;
-		}
-
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Instantiate((Object)original);
-		}
-
-		private static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
-		{
-			GameObject copy = new GameObject(source.name, true);
+			GameObject copy = new GameObject(name, true);
 			copy.tag = source.tag;
 			copy.layer = source.layer;
 			copy.placeholder = source.placeholder;
@@ -210,7 +212,7 @@ namespace UnityEngine
 			}
 			foreach (Transform child in source.transform.children)
 			{
-				CloneTree(child.gameObject, copy.transform, map);
+				CloneTree(child.gameObject, copy.transform, map, child.name);
 			}
 			return copy;
 		}

@@ -74,12 +74,7 @@ namespace UnityEngine
 
 		private static void EndOfFrame()
 		{
-			List<KeyValuePair<Object, float>> due = destroyQueue.FindAll(p => p.Value <= Time.time + 1e-6f);
-			destroyQueue.RemoveAll(p => p.Value <= Time.time + 1e-6f);
-			foreach (KeyValuePair<Object, float> p in due)
-			{
-				DestroyNow(p.Key);
-			}
+			DestroyDue();
 			if (pendingScene != null)
 			{
 				LoadNow(pendingScene);
@@ -278,6 +273,16 @@ namespace UnityEngine
 
 		// ---- destroy
 
+		private static void DestroyDue()
+		{
+			List<KeyValuePair<Object, float>> due = destroyQueue.FindAll(p => p.Value <= Time.time + 1e-6f);
+			destroyQueue.RemoveAll(p => p.Value <= Time.time + 1e-6f);
+			foreach (KeyValuePair<Object, float> p in due)
+			{
+				DestroyNow(p.Key);
+			}
+		}
+
 		internal static void QueueDestroy(Object obj, float delay)
 		{
 			destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
@@ -401,6 +406,8 @@ namespace UnityEngine
 					AwakeTree(go);
 				}
 			}
+			// what Awake destroyed is gone before the first frame of the scene
+			DestroyDue();
 		}
 
 		// ---- blank placeholders for the missing art and scene files (design.md)
