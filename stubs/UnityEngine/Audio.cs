@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.AudioSource, AudioClip and AudioListener (Unity is not rebuilt here): nothing is heard,
-// the source keeps its state (clip, volume, mute, loop, playing).
+// the source keeps its state (clip, volume, loop, playing).
 namespace UnityEngine
 {
 	public class AudioClip : Object
@@ -21,7 +21,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool mute;
 		public bool loop;
 		public float spatialBlend;
 		public float spread;
@@ -43,10 +42,6 @@ namespace UnityEngine
 		public void Stop()
 		{
 			playing = false;
-		}
-
-		public void PlayOneShot(AudioClip oneShot, float volumeScale)
-		{
 		}
 	}
 }

@@ -59,11 +59,6 @@ namespace UnityEngine
 			get { return this; }
 		}
 
-		public bool activeSelf
-		{
-			get { return activeSelfFlag; }
-		}
-
 		public bool activeInHierarchy
 		{
 			get
@@ -127,7 +122,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(Type type)
+		internal Component GetComponent(Type type)
 		{
 			Component c = FindComponent(type);
 			if (ReferenceEquals(c, null) && placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)

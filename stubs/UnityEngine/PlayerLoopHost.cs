@@ -25,7 +25,9 @@ namespace UnityEngine
 		private static List<Component> builtComponents = new List<Component>();
 		private static string pendingScene;
 		private static bool quitSent;
-		private static float fixedAccumulator;
+		private static double fixedAccumulator;
+		private static double fixedTime;
+		private static double frameTime;
 		internal static string sceneName = "";
 
 		public static void RunFrames(int count)
@@ -53,16 +55,18 @@ namespace UnityEngine
 			Input.BeginFrame();
 			Time.frameCount++;
 			Time.unscaledDeltaTime = FrameSeconds;
-			Time.realtimeSinceStartup += FrameSeconds;
-			fixedAccumulator += FrameSeconds * Time.timeScale;
-			while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
+			fixedAccumulator += FrameSeconds * (double)Time.timeScale;
+			while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6)
 			{
 				fixedAccumulator -= Time.fixedDeltaTime;
+				fixedTime += Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
-				Time.time += Time.fixedDeltaTime;
+				Time.time = (float)fixedTime;
 				CallStarts();
 				Broadcast("FixedUpdate", null);
 			}
+			frameTime += FrameSeconds * (double)Time.timeScale;
+			Time.time = (float)frameTime;
 			Time.deltaTime = FrameSeconds * Time.timeScale;
 			CallStarts();
 			Broadcast("Update", null);
@@ -351,7 +355,7 @@ namespace UnityEngine
 
 		internal static void RequestScene(string name)
 		{
-			if (inFrame)
+			if (inFrame || building)
 			{
 				pendingScene = name;
 			}
@@ -364,6 +368,8 @@ namespace UnityEngine
 		private static void LoadNow(string name)
 		{
 			pendingScene = null;
+			bool wasInFrame = inFrame;
+			inFrame = true;
 			foreach (GameObject go in objects.ToArray())
 			{
 				if (!go.destroyed && ReferenceEquals(go.transform.parent, null) && !go.keptOnLoad)
@@ -408,6 +414,7 @@ namespace UnityEngine
 			}
 			// what Awake destroyed is gone before the first frame of the scene
 			DestroyDue();
+			inFrame = wasInFrame;
 		}
 
 		// ---- blank placeholders for the missing art and scene files (design.md)
@@ -426,7 +433,7 @@ namespace UnityEngine
 				go.placeholder = true;
 				return t == typeof(Transform) ? (Object)go.transform : go;
 			}
-			Object asset = (Object)Activator.CreateInstance(t == typeof(Texture) ? typeof(Texture2D) : t, true);
+			Object asset = (Object)Activator.CreateInstance(t, true);
 			asset.name = name;
 			return asset;
 		}

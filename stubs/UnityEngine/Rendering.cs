@@ -24,7 +24,7 @@ namespace UnityEngine
 		}
 
 		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
+		internal static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 	}
 
 	public struct Rect
@@ -55,15 +55,10 @@ namespace UnityEngine
 
 	public struct Bounds
 	{
-		public Vector3 center;
 		public Vector3 size;
 	}
 
 	public class Texture : Object
-	{
-	}
-
-	public class Texture2D : Texture
 	{
 	}
 
@@ -76,7 +71,7 @@ namespace UnityEngine
 		{
 		}
 
-		public Material(Material source)
+		internal Material(Material source)
 		{
 			color = source.color;
 			mainTexture = source.mainTexture;
@@ -148,22 +143,6 @@ namespace UnityEngine
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 		private float fixedAspect;
 
-		public static Camera main
-		{
-			get
-			{
-				foreach (GameObject go in GameObject.FindGameObjectsWithTag("MainCamera"))
-				{
-					Camera c = go.GetComponent<Camera>();
-					if (c != null && c.enabled)
-					{
-						return c;
-					}
-				}
-				return null;
-			}
-		}
-
 		public float aspect
 		{
 			get { return fixedAspect > 0f ? fixedAspect : (rect.width * Screen.width) / (rect.height * Screen.height); }
@@ -172,7 +151,7 @@ namespace UnityEngine
 
 		private float HalfHeightAt(float distance)
 		{
-			return orthographic ? orthographicSize : distance * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			return orthographic ? orthographicSize : distance * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)

@@ -3,12 +3,11 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float time;
-		public static float deltaTime;
+		internal static float time;
+		internal static float deltaTime;
+		internal static float fixedDeltaTime = 0.02f;
 		public static float unscaledDeltaTime;
-		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
-		public static float realtimeSinceStartup;
-		public static int frameCount;
+		internal static int frameCount;
 	}
 }

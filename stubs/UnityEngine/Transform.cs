@@ -23,7 +23,7 @@ namespace UnityEngine
 		public Transform parent
 		{
 			get { return parentTransform; }
-			set { SetParent(value, true); }
+			set { SetParent(value); }
 		}
 
 		public Transform root
@@ -80,13 +80,13 @@ namespace UnityEngine
 			get { return rotation * Vector3.up; }
 		}
 
-		public Vector3 TransformPoint(Vector3 p)
+		internal Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 inParent = localPosition + localRotation * Vector3.Scale(localScale, p);
 			return ReferenceEquals(parentTransform, null) ? inParent : parentTransform.TransformPoint(inParent);
 		}
 
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 inParent = ReferenceEquals(parentTransform, null) ? p : parentTransform.InverseTransformPoint(p);
 			Vector3 v = Quaternion.Inverse(localRotation) * (inParent - localPosition);
@@ -98,12 +98,7 @@ namespace UnityEngine
 			return b == 0f ? 0f : a / b;
 		}
 
-		public void SetParent(Transform p)
-		{
-			SetParent(p, true);
-		}
-
-		public void SetParent(Transform p, bool worldPositionStays)
+		private void SetParent(Transform p)
 		{
 			if (ReferenceEquals(p, parentTransform))
 			{
@@ -130,13 +125,10 @@ namespace UnityEngine
 			{
 				AttachTo(p);
 			}
-			if (worldPositionStays)
-			{
-				position = worldPosition;
-				rotation = worldRotation;
-				Vector3 ps = ReferenceEquals(p, null) ? Vector3.one : p.lossyScale;
-				localScale = new Vector3(Divide(worldScale.x, ps.x), Divide(worldScale.y, ps.y), Divide(worldScale.z, ps.z));
-			}
+			position = worldPosition;
+			rotation = worldRotation;
+			Vector3 ps = ReferenceEquals(p, null) ? Vector3.one : p.lossyScale;
+			localScale = new Vector3(Divide(worldScale.x, ps.x), Divide(worldScale.y, ps.y), Divide(worldScale.z, ps.z));
 			if (!wasActive && gameObject.activeInHierarchy)
 			{
 				PlayerLoopHost.AwakeTree(gameObject);
@@ -178,7 +170,7 @@ namespace UnityEngine
 		{
 			foreach (Transform child in children.ToArray())
 			{
-				child.SetParent(null, true);
+				child.parent = null;
 			}
 		}
 
@@ -240,12 +232,7 @@ namespace UnityEngine
 
 		public void LookAt(Transform target)
 		{
-			LookAt(target.position);
-		}
-
-		public void LookAt(Vector3 worldPosition)
-		{
-			LookAt(worldPosition, Vector3.up);
+			LookAt(target.position, Vector3.up);
 		}
 
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
