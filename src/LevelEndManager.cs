@@ -1,8 +1,4 @@
-using com.tussle.game.model;
-using com.tussle.game.model.money;
-using com.tussle.game.model.objects;
-using com.tussle.game.store;
-using com.tussle.game.utils;
+using model;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -346,12 +342,12 @@ namespace scene
 				Level level = GameFlow.level;
 				if ( level.isEndedSuccess() )
 				{
-					level.fireLevelPlaySound(null, com.tussle.game.model.GameSound.LEVEL_END_SUCCESS);
+					level.fireLevelPlaySound(null, model.GameSound.LEVEL_END_SUCCESS);
 				}
 				else
 					if ( level.isEndedUnsuccess() )
 				{
-					level.fireLevelPlaySound(null, com.tussle.game.model.GameSound.LEVEL_END_FAIL);
+					level.fireLevelPlaySound(null, model.GameSound.LEVEL_END_FAIL);
 				}
 			}
 			
@@ -547,7 +543,7 @@ namespace scene
 				SceneUtils.updateCoins(false);
 			}
 
-			this.hasNewObjects = com.tussle.game.model.ModelUtils.showLevelEndNewObjects(GameFlow.level);
+			this.hasNewObjects = model.ModelUtils.showLevelEndNewObjects(GameFlow.level);
 			this.hasButtonNextHand = !Configs.isMenuHintShowed(HINT_CODE_BUTTON_NEXT_HAND);
 
 			this.hasBanner = AdsManager.hasBanner();

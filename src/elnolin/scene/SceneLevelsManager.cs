@@ -296,7 +296,7 @@ namespace scene
                     {
                         so.action = GameAction.LEVEL_LOAD;
                     }
-                    int starCount = Levels.getLevelFinishedStarCount(levelSpot.getLevelId());
+                    int starCount = Configs.getLevelFinishedStarsCount(levelSpot.getLevelId());
 
                     for (int i2 = 0; i2 < 3; i2++)
                     {

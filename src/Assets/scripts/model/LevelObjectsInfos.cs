@@ -56,7 +56,7 @@ namespace model
 			}
 			return null;
 		}
-		public static string getItemId(LevelObject levelObject, bool onlyInventoryObjects)
+		public static string getItemId(LevelObject levelObject, bool onlyInventoryObjects = false)
 		{
 			if (levelObject == null)
 			{

@@ -93,7 +93,7 @@ namespace scene
                     Configs.setBannerRemoved(true);
                 }
             }
-            else if (Constants.DEBUG && Constants.STORE == EStores.IOSAppStore)
+            else if (Constants.DEBUG && Constants.STORE == EStores.AppleAppStore)
             {
                 Configs.setBannerRemoved(true);
             }

@@ -1329,7 +1329,7 @@ namespace scene {
                 obj.parent = baseObject;
                 SceneUtils.setLayer(obj.gameObject, GameFlow.DYNAMIC_LAYER);
                 refreshBall(ballObject.gameObject, (LevelObjectBall)levelObject);
-                LevelObjectAnimatorWalkJump stBallJump = sceneObject.gameObject.AddComponent<LevelObjectAnimatorWalkJump>();
+                ObjectAnimatorWalkJump stBallJump = sceneObject.gameObject.AddComponent<ObjectAnimatorWalkJump>();
                 stBallJump.animationDelta = 20;
                 stBallJump.animationRatio = 0.5f;
                 stBallJump.variableSpeed = true;
@@ -1346,7 +1346,7 @@ namespace scene {
                 for (int j = 0; j < obj.childCount; j++) {
                     obj.GetChild(j).gameObject.layer = GameFlow.LEVEL_LAYER;
                 }
-                LevelObjectAnimatorWalkJump stBallJump = sceneObject.gameObject.AddComponent<LevelObjectAnimatorWalkJump>();
+                ObjectAnimatorWalkJump stBallJump = sceneObject.gameObject.AddComponent<ObjectAnimatorWalkJump>();
                 stBallJump.animationDelta = 12;
                 stBallJump.animationRatio = 0.75f;
                 stBallJump.variableSpeed = true;
@@ -1704,25 +1704,25 @@ namespace scene {
         private int getArrowChildIndex(LevelObjectArrow levelObjectArrow) {
             EDirection next = levelObjectArrow.getNextDirection();
             int childIndex = 0;
-            if (levelObjectArrow.getDirectionUp() != LevelObjectArrow.EDirectionSet.NONEXIST) {
+            if (levelObjectArrow.getDirectionUp() != LevelObjectArrow.EDirectionSet.UNSET) {
                 if (next == EDirection.UP) {
                     return childIndex;
                 }
                 childIndex++;
             }
-            if (levelObjectArrow.getDirectionRight() != LevelObjectArrow.EDirectionSet.NONEXIST) {
+            if (levelObjectArrow.getDirectionRight() != LevelObjectArrow.EDirectionSet.UNSET) {
                 if (next == EDirection.RIGHT) {
                     return childIndex;
                 }
                 childIndex++;
             }
-            if (levelObjectArrow.getDirectionDown() != LevelObjectArrow.EDirectionSet.NONEXIST) {
+            if (levelObjectArrow.getDirectionDown() != LevelObjectArrow.EDirectionSet.UNSET) {
                 if (next == EDirection.DOWN) {
                     return childIndex;
                 }
                 childIndex++;
             }
-            if (levelObjectArrow.getDirectionLeft() != LevelObjectArrow.EDirectionSet.NONEXIST) {
+            if (levelObjectArrow.getDirectionLeft() != LevelObjectArrow.EDirectionSet.UNSET) {
                 if (next == EDirection.LEFT) {
                     return childIndex;
                 }

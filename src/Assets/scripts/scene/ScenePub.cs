@@ -1,4 +1,3 @@
-using elberen.ads.callback;
 using UnityEngine;
 
 namespace scene{

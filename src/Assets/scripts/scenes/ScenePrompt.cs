@@ -16,7 +16,7 @@ namespace scene
 		private static Material goodMaterial;
 		private static Material badMaterial;
 		
-		public static void prepareAndShowPromptGood(string line1Key, string line2Key, GameAction gameAction, int gems, int hints)
+		public static void prepareAndShowPromptGood(string line1Key, string line2Key, GameAction gameAction, int gems, int hints = 0)
 		{
 			prepareAndShowPrompt(line1Key, line2Key, gameAction, gems, hints, GameAction.CLOSE_PROMPT, 0, true, true);
 		}
@@ -24,7 +24,7 @@ namespace scene
 		{
 			prepareAndShowPrompt(line1Key, line2Key, gameAction, gems, hints, GameAction.CLOSE_PROMPT, 0, true, linesAreKeys);
 		}
-		public static void prepareAndShowPromptBad(string line1Key, string line2Key, GameAction gameAction, int gems, int hints)
+		public static void prepareAndShowPromptBad(string line1Key, string line2Key, GameAction gameAction, int gems = 0, int hints = 0)
 		{
 			prepareAndShowPrompt(line1Key, line2Key, gameAction, gems, hints, GameAction.CLOSE_PROMPT, 0, false, true);
 		}

@@ -114,7 +114,7 @@ namespace scene {
 		}
     }
 	
-	public static void performAction(GameAction action, int refId, GameSound sound) {
+	public static void performAction(GameAction action, int refId, GameSound sound = GameSound.NONE) {
 		try {
             if (action == GameAction.SOUND) {
                 Configs.setSoundOn(!Configs.isSoundOn());

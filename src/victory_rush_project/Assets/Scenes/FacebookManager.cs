@@ -129,7 +129,7 @@ namespace scene
 		private void LikeCallback(IGraphResult result)
 		{
 			if ( (result.Error != null && result.Error.Length > 0) || result.Cancelled) {
-				Utils.Log ("FBERROR:" + result.Error);
+				AdsManager.Log ("FBERROR:" + result.Error);
 				PerformAction.performAction(GameAction.FACEBOOK_ERROR_AND_CLOSE_PROMPT, 0, GameSound.NONE);
 			} else {
 				PerformAction.performAction(GameAction.FACEBOOK_LIKED, 0, GameSound.NONE);

@@ -4,7 +4,6 @@ using UnityEngine;
 
 using model;
 using scene;
-using utils;
 
 /**
  * Manager of level objects inventory.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Common;
+using model;
 
 namespace scene {
 public class SceneUtils {
@@ -318,7 +318,7 @@ public class SceneUtils {
     }
 
     /** Update total amount of coins. */
-    public static void updateCoins(bool onLoad, model.Level level, int coinsOnLoad) {
+    public static void updateCoins(bool onLoad, model.Level level = null, int coinsOnLoad = 0) {
         int coins = coinsOnLoad;
         if (level != null) {
             if (!level.isEndedUnsuccess() && !onLoad) {
@@ -540,7 +540,7 @@ public class SceneUtils {
                 newHand.localScale = newHand.localScale * 0.5f;
             } else if (toolbarIndex >= 0) {
                 float i = toolbarIndex;
-                vect.x = (GameFlow.TWO_CAMERAS) ? 5.0f : 5.0f;
+                vect.x = 5.0f;
                 vect.y = 0;
                 vect.z = 3.15f - (1.3f * i);
                 newHand = addNewHandArrow(vect, model.EDirection.RIGHT, model.EDirection.UNDEFINED, 0, pointerType);
