@@ -208,6 +208,7 @@ namespace scene
 		
 		public static void saveTime()
 		{
+			Configs.setLastLaunch(System.DateTime.Now.ToString("yyyy-MM-dd"));
 		}
 	}
 }
