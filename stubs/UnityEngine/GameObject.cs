@@ -98,10 +98,12 @@ namespace UnityEngine
 			return (T)AddComponent(typeof(T));
 		}
 
+		// also the host's way to add a game class that is not public
 		public Component AddComponent(Type type)
 		{
 			Component c = Component.Create(type);
 			Attach(c);
+			// a TextMesh needs a MeshRenderer, which Unity adds with it
 			if (c is TextMesh && ReferenceEquals(FindComponent(typeof(MeshRenderer)), null))
 			{
 				Attach(new MeshRenderer());
@@ -110,7 +112,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		private Component FindComponent(Type type)
+		internal Component FindComponent(Type type)
 		{
 			foreach (Component c in components)
 			{
@@ -129,6 +131,12 @@ namespace UnityEngine
 			{
 				// Unity adds no bare Renderer or Collider: the blank one is the usual kind
 				c = AddComponent(type == typeof(Renderer) ? typeof(MeshRenderer) : (type == typeof(Collider) ? typeof(BoxCollider) : type));
+				// a blank text is one space: an empty one has no size, and the game's label fitting
+				// (ObjectNewLabel.getBestCharSize) grows the character size until the text overflows
+				if (c is TextMesh)
+				{
+					((TextMesh)c).text = " ";
+				}
 			}
 			return c;
 		}

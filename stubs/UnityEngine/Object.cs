@@ -66,20 +66,15 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj)
 		{
-			Destroy(obj, 0f);
-		}
-
-		public static void Destroy(Object obj, float t)
-		{
 			if (!IsNull(obj))
 			{
-				PlayerLoopHost.QueueDestroy(obj, t);
+				PlayerLoopHost.QueueDestroy(obj);
 			}
 		}
 
 		public static void DestroyObject(Object obj)
 		{
-			Destroy(obj, 0f);
+			Destroy(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)

@@ -17,7 +17,7 @@ namespace UnityEngine
 		public static bool QuitRequested;
 
 		private static List<GameObject> objects = new List<GameObject>();
-		private static List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
+		private static List<Object> destroyQueue = new List<Object>();
 		private static HashSet<string> namesSeen = new HashSet<string>();
 		private static Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
 		private static bool inFrame;
@@ -26,8 +26,6 @@ namespace UnityEngine
 		private static string pendingScene;
 		private static bool quitSent;
 		private static double fixedAccumulator;
-		private static double fixedTime;
-		private static double frameTime;
 		internal static string sceneName = "";
 
 		public static void RunFrames(int count)
@@ -53,21 +51,15 @@ namespace UnityEngine
 		{
 			inFrame = true;
 			Input.BeginFrame();
-			Time.frameCount++;
 			Time.unscaledDeltaTime = FrameSeconds;
+			// FixedUpdate every fixedDeltaTime of game time: once a frame, none while timeScale is 0
 			fixedAccumulator += FrameSeconds * (double)Time.timeScale;
 			while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6)
 			{
 				fixedAccumulator -= Time.fixedDeltaTime;
-				fixedTime += Time.fixedDeltaTime;
-				Time.deltaTime = Time.fixedDeltaTime;
-				Time.time = (float)fixedTime;
 				CallStarts();
 				Broadcast("FixedUpdate", null);
 			}
-			frameTime += FrameSeconds * (double)Time.timeScale;
-			Time.time = (float)frameTime;
-			Time.deltaTime = FrameSeconds * Time.timeScale;
 			CallStarts();
 			Broadcast("Update", null);
 			Broadcast("OnGUI", null);
@@ -279,20 +271,20 @@ namespace UnityEngine
 
 		private static void DestroyDue()
 		{
-			List<KeyValuePair<Object, float>> due = destroyQueue.FindAll(p => p.Value <= Time.time + 1e-6f);
-			destroyQueue.RemoveAll(p => p.Value <= Time.time + 1e-6f);
-			foreach (KeyValuePair<Object, float> p in due)
+			List<Object> due = destroyQueue;
+			destroyQueue = new List<Object>();
+			foreach (Object obj in due)
 			{
-				DestroyNow(p.Key);
+				DestroyNow(obj);
 			}
 		}
 
-		internal static void QueueDestroy(Object obj, float delay)
+		internal static void QueueDestroy(Object obj)
 		{
-			destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+			destroyQueue.Add(obj);
 		}
 
-		internal static void DestroyNow(Object obj)
+		private static void DestroyNow(Object obj)
 		{
 			if (obj.destroyed)
 			{
@@ -415,6 +407,10 @@ namespace UnityEngine
 			// what Awake destroyed is gone before the first frame of the scene
 			DestroyDue();
 			inFrame = wasInFrame;
+			if (!inFrame && QuitRequested)
+			{
+				Quit();
+			}
 		}
 
 		// ---- blank placeholders for the missing art and scene files (design.md)

@@ -91,7 +91,25 @@ namespace UnityEngine
 	{
 		public Material sharedMaterial;
 		private bool instanced;
-		public Bounds bounds;
+
+		// the world box: a TextMesh's box follows its text and character size; any other mesh is
+		// missing art, taken as Unity's unit cube
+		public Bounds bounds
+		{
+			get
+			{
+				TextMesh text = gameObject.FindComponent(typeof(TextMesh)) as TextMesh;
+				Vector3 local = ReferenceEquals(text, null) ? Vector3.one : text.LocalSize();
+				Vector3 scale = transform.lossyScale;
+				Quaternion r = transform.rotation;
+				Vector3 ex = r * new Vector3(local.x * scale.x, 0f, 0f);
+				Vector3 ey = r * new Vector3(0f, local.y * scale.y, 0f);
+				Vector3 ez = r * new Vector3(0f, 0f, local.z * scale.z);
+				Bounds b = new Bounds();
+				b.size = new Vector3(Math.Abs(ex.x) + Math.Abs(ey.x) + Math.Abs(ez.x), Math.Abs(ex.y) + Math.Abs(ey.y) + Math.Abs(ez.y), Math.Abs(ex.z) + Math.Abs(ey.z) + Math.Abs(ez.z));
+				return b;
+			}
+		}
 
 		public bool enabled
 		{
@@ -236,6 +254,24 @@ namespace UnityEngine
 		public TextAnchor anchor;
 		public TextAlignment alignment;
 		public Color color = Color.white;
+
+		// the text's size before the transform: a line is characterSize x font size / 10 high
+		// (font size 0 is the font's own, 13), a character half as wide
+		internal Vector3 LocalSize()
+		{
+			if (string.IsNullOrEmpty(text) || characterSize <= 0f)
+			{
+				return Vector3.zero;
+			}
+			string[] lines = text.Split('\n');
+			int longest = 0;
+			foreach (string line in lines)
+			{
+				longest = Math.Max(longest, line.Length);
+			}
+			float lineHeight = characterSize * (fontSize > 0 ? fontSize : 13) * 0.1f;
+			return new Vector3(longest * lineHeight * 0.5f, lines.Length * lineHeight * lineSpacing, 0f);
+		}
 	}
 
 	public class GUITexture : Behaviour

@@ -3,11 +3,8 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		internal static float time;
-		internal static float deltaTime;
-		internal static float fixedDeltaTime = 0.02f;
+		internal const float fixedDeltaTime = 0.02f;
 		public static float unscaledDeltaTime;
 		public static float timeScale = 1f;
-		internal static int frameCount;
 	}
 }
