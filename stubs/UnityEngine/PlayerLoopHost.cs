@@ -125,7 +125,7 @@ namespace UnityEngine
 		// GameObject.Find of a name no object has, and none had in this scene: the missing scene file held it
 		internal static GameObject PlaceholderForFind(string name)
 		{
-			if (name == null || namesSeen.Contains(name))
+			if (name == null || namesSeen.Contains(name) || !SceneManager.sceneHolds(name))
 			{
 				return null;
 			}

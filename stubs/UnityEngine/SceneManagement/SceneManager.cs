@@ -25,6 +25,10 @@ namespace UnityEngine.SceneManagement
 		// the host's scene builder: makes the named scene's objects (new GameObject, AddComponent)
 		public static Action<string> sceneBuilder;
 
+		// the host's word on which names the missing scene files hold (all, unless it says otherwise): a GameObject.Find
+		// of another name that no object has answers null, as Unity does for an object the game's code did not make
+		public static Func<string, bool> sceneHolds = name => true;
+
 		public static void LoadScene(string sceneName)
 		{
 			PlayerLoopHost.RequestScene(sceneName);

@@ -1,0 +1,168 @@
+// The host's part: registers the scene builder, builds the start scene, runs frames in simulated time
+// and takes a player's commands from standard input, one a line.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using model;
+using scene;
+
+namespace Host
+{
+	public static class Program
+	{
+		private const float MAX_IDLE_WAIT_SECONDS = 10f;
+
+		public static void Main(string[] args)
+		{
+			if (Environment.GetEnvironmentVariable("BOMBASTIC_CODES_URL") == null)
+			{
+				Environment.SetEnvironmentVariable("BOMBASTIC_CODES_URL", CodesServer.CodesServerStandIn.Start());
+			}
+			Start();
+			string line;
+			while (!PlayerLoopHost.QuitRequested && (line = Console.ReadLine()) != null)
+			{
+				Console.WriteLine("> " + line);
+				if (!Command(line.Trim()))
+				{
+					break;
+				}
+			}
+		}
+
+		public static void Start()
+		{
+			SceneBuilder.PreparePrefabs();
+			SceneManager.sceneBuilder = SceneBuilder.Build;
+			SceneManager.sceneHolds = SceneBuilder.SceneHolds;
+			SceneManager.LoadScene(SceneBuilder.START_SCENE);
+			// the intro hands over to the main menu by itself at the end of its fade
+			for (float waited = 0; waited < MAX_IDLE_WAIT_SECONDS && SceneBuilder.START_SCENE.Equals(SceneManager.GetActiveScene().name); waited += PlayerLoopHost.FrameSeconds)
+			{
+				PlayerLoopHost.RunFrames(1);
+			}
+			runUntilIdle(null);
+		}
+
+		// returns false on quit
+		public static bool Command(string line)
+		{
+			string[] words = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+			{
+				return true;
+			}
+			if ("press".Equals(words[0]) && words.Length > 1)
+			{
+				press(words);
+			}
+			else if ("back".Equals(words[0]))
+			{
+				Input.PressKeyNextFrame(KeyCode.Escape);
+				GameObject mainObject = GameObject.Find("MainObject");
+				runUntilIdle(mainObject.GetComponent<SceneObject>().action == GameAction.EXIT_PROMPT ? mainObject : GameObject.Find("ButtonBack"));
+			}
+			else if ("wait".Equals(words[0]) && words.Length > 1)
+			{
+				PlayerLoopHost.RunSeconds(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+			}
+			else if ("show".Equals(words[0]))
+			{
+				show();
+			}
+			else if ("quit".Equals(words[0]))
+			{
+				return false;
+			}
+			else
+			{
+				Console.WriteLine("commands: press NAME [ACTION [REFID]], back, wait SECONDS, show, quit");
+			}
+			return !PlayerLoopHost.QuitRequested;
+		}
+
+		// taps the object as InputManager does on a tap
+		private static void press(string[] words)
+		{
+			GameObject pressed = GameObject.Find(words[1]);
+			// an object the builder made for other needs stands for a scene button too
+			SceneObject sceneObject = pressed.GetComponent<SceneObject>() ?? pressed.AddComponent<SceneObject>();
+			if (sceneObject.action == GameAction.NONE && words.Length > 2)
+			{
+				// a blank placeholder stands for a scene button: these are what the scene sets on it
+				sceneObject.action = (GameAction) Enum.Parse(typeof(GameAction), words[2]);
+				sceneObject.refId = words.Length > 3 ? int.Parse(words[3]) : 0;
+			}
+			EventsManager.addEvent(new SceneEvent(EEventType.SCENE_OBJECT_PRESSED, pressed));
+			runUntilIdle(pressed);
+		}
+
+		// runs frames until no event is queued and no transition runs, at most 10 simulated seconds; a scene
+		// change still waiting then for the end of a camera transition is done as that end does it
+		private static void runUntilIdle(GameObject pressed)
+		{
+			string scene = SceneManager.GetActiveScene().name;
+			for (int round = 0; round < 2; round++)
+			{
+				for (float waited = 0; waited < MAX_IDLE_WAIT_SECONDS && !PlayerLoopHost.QuitRequested; waited += PlayerLoopHost.FrameSeconds)
+				{
+					PlayerLoopHost.RunFrames(1);
+					if (isIdle())
+					{
+						break;
+					}
+				}
+				if (GameFlow.asyncOperation == null || pressed == null || !scene.Equals(SceneManager.GetActiveScene().name))
+				{
+					break;
+				}
+				PerformAction.performAction(pressed.GetComponent<SceneObject>());
+			}
+		}
+
+		private static bool isIdle()
+		{
+			if (EventsManager.getEvents().Count > 0 || EventsManager.transitionEvent != null)
+			{
+				return false;
+			}
+			foreach (CameraTransition transition in UnityEngine.Object.FindObjectsOfType(typeof(CameraTransition)))
+			{
+				if (transition.enabled && transition.busy())
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		private static void show()
+		{
+			Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
+			List<string> texts = new List<string>();
+			foreach (GameObject gameObject in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+			{
+				if (gameObject.layer == GameFlow.HIDDEN_LAYER)
+				{
+					continue;
+				}
+				// GetComponents: asking a blank placeholder GetComponent would add a blank one
+				foreach (SceneObject sceneObject in gameObject.GetComponents<SceneObject>())
+				{
+					Console.WriteLine("  " + gameObject.name + " " + sceneObject.action + (sceneObject.refId != 0 ? " " + sceneObject.refId : ""));
+				}
+				foreach (TextMesh textMesh in gameObject.GetComponents<TextMesh>())
+				{
+					texts.Add("  text " + gameObject.name + ": " + textMesh.text);
+				}
+				// Scene3DText.Create3DText names the text it builds "Text_" + text
+				if (gameObject.name.StartsWith("Text_"))
+				{
+					texts.Add("  text " + (gameObject.transform.parent != null ? gameObject.transform.parent.name : "") + ": " + gameObject.name.Substring(5));
+				}
+			}
+			texts.ForEach(Console.WriteLine);
+		}
+	}
+}

@@ -1,0 +1,99 @@
+// The host's scene builder: Unity would load each scene file; the scene files are not written, so this
+// makes only what the game's code cannot run without. Everything else is a blank placeholder (stubs/UnityEngine).
+using System;
+using UnityEngine;
+using scene;
+
+namespace Host
+{
+	public static class SceneBuilder
+	{
+		public const string START_SCENE = "Intro";
+
+		// the prefabs are missing art too, but the game asks these for their abstract ObjectBlocking script
+		public static void PreparePrefabs()
+		{
+			((GameObject) Resources.Load("Prefabs/Hand")).AddComponent<ObjectHand>();
+			((GameObject) Resources.Load("Prefabs/Arrow2")).AddComponent<ObjectArrow>();
+			// the gem tag's label shows the price the code sets, not a text key
+			((GameObject) Resources.Load("Prefabs/GemTag")).AddComponent<ObjectNewLabel>().textKey = "EMPTY";
+		}
+
+		// the hands and arrows that point at a button are made by the game's code (SceneUtils.addNewHandArrow)
+		public static bool SceneHolds(string name)
+		{
+			return !name.EndsWith("HintHand") && !name.EndsWith("HintArrow");
+		}
+
+		public static void Build(string sceneName)
+		{
+			if (START_SCENE.Equals(sceneName))
+			{
+				GameObject gameManager = new GameObject("GameManager");
+				// AudioManager plays the music on the first AudioSource and the sounds on the next six
+				for (int i = 0; i < 7; i++)
+				{
+					gameManager.AddComponent<AudioSource>();
+				}
+				gameManager.AddComponent<GameManager>();
+				new GameObject("MainObject").AddComponent<SceneIntroMenuManager>();
+				addScreenFader();
+				return;
+			}
+			if ("MainMenu".Equals(sceneName))
+			{
+				addMainObject(typeof(SceneMainMenuManager), GameAction.EXIT_PROMPT);
+				// the menu puts the Facebook button's gem tag on the button's parent, and starts the play button's animation
+				Transform root = new GameObject("MainMenuRoot").transform;
+				new GameObject("ButtonSocialMedia").transform.parent = root;
+				GameObject buttonPlay = new GameObject("ButtonPlay");
+				buttonPlay.transform.parent = root;
+				buttonPlay.AddComponent<ObjectAnimatorScale>().enabled = false;
+			}
+			else if ("PacksMenu".Equals(sceneName))
+			{
+				// ScenePacksManager is internal to the game
+				addMainObject(typeof(GameManager).Assembly.GetType("scene.ScenePacksManager"), GameAction.MENU_MAIN);
+			}
+			else if ("LevelsMenu".Equals(sceneName))
+			{
+				addMainObject(typeof(SceneLevelsManager), GameAction.MENU_PACKS);
+			}
+			else if ("InventoryMenu".Equals(sceneName))
+			{
+				addMainObject(typeof(SceneInventoryManager), GameAction.MENU_LEVELS);
+			}
+			else if ("GemsMenu".Equals(sceneName))
+			{
+				addMainObject(typeof(SceneGemsShopManager), GameAction.MENU_MAIN);
+			}
+			else if ("Level".Equals(sceneName))
+			{
+				addMainObject(typeof(SceneLevelManager), GameAction.MENU_LEVELS);
+			}
+			addSceneObject("ButtonBack", GameAction.BACK);
+			addScreenFader();
+		}
+
+		private static void addMainObject(Type manager, GameAction backAction)
+		{
+			GameObject mainObject = addSceneObject("MainObject", backAction);
+			mainObject.AddComponent(manager);
+		}
+
+		private static GameObject addSceneObject(string name, GameAction action)
+		{
+			GameObject gameObject = new GameObject(name);
+			gameObject.AddComponent<SceneObject>().action = action;
+			return gameObject;
+		}
+
+		// the fade draws on the fader's GUITexture and its speed is set in the scene; the intro waits for the fade to end
+		private static void addScreenFader()
+		{
+			GameObject screenFader = new GameObject("ScreenFader");
+			screenFader.AddComponent<GUITexture>();
+			screenFader.AddComponent<CameraFade>().animationDeltaFade = 50;
+		}
+	}
+}
