@@ -98,12 +98,12 @@ namespace Host
 			runUntilIdle(pressed);
 		}
 
-		// runs frames until no event is queued and no transition runs, at most 10 simulated seconds; a scene
-		// change still waiting then for the end of a camera transition is done as that end does it
+		// runs frames until no event is queued and no transition runs, at most 10 simulated seconds; a scene change
+		// still waiting then for the end of a camera transition that the missing scene would run is done as that end does it
 		private static void runUntilIdle(GameObject pressed)
 		{
 			string scene = SceneManager.GetActiveScene().name;
-			for (int round = 0; round < 2; round++)
+			for (int round = 0; round < 3; round++)
 			{
 				for (float waited = 0; waited < MAX_IDLE_WAIT_SECONDS && !PlayerLoopHost.QuitRequested; waited += PlayerLoopHost.FrameSeconds)
 				{
@@ -113,17 +113,24 @@ namespace Host
 						break;
 					}
 				}
-				if (GameFlow.asyncOperation == null || pressed == null || !scene.Equals(SceneManager.GetActiveScene().name))
+				if (GameFlow.asyncOperation == null || !scene.Equals(SceneManager.GetActiveScene().name))
 				{
 					break;
 				}
-				PerformAction.performAction(pressed.GetComponent<SceneObject>());
+				if (EventsManager.transitionEvent != null)
+				{
+					EventsManager.addEvent(new SceneEvent(EEventType.CAMERA_TRASITION_ENDED, GameObject.Find("MainCamera")));
+				}
+				else if (pressed != null)
+				{
+					PerformAction.performAction(pressed.GetComponent<SceneObject>());
+				}
 			}
 		}
 
 		private static bool isIdle()
 		{
-			if (EventsManager.getEvents().Count > 0 || EventsManager.transitionEvent != null)
+			if (EventsManager.getEvents().Count > 0)
 			{
 				return false;
 			}
@@ -135,6 +142,15 @@ namespace Host
 				}
 			}
 			return true;
+		}
+
+		private static string holderName(Transform transform)
+		{
+			while (transform != null && "New Game Object".Equals(transform.name))
+			{
+				transform = transform.parent;
+			}
+			return transform != null ? transform.name : "";
 		}
 
 		private static void show()
@@ -152,14 +168,19 @@ namespace Host
 				{
 					Console.WriteLine("  " + gameObject.name + " " + sceneObject.action + (sceneObject.refId != 0 ? " " + sceneObject.refId : ""));
 				}
+				// a text shows while its renderer is on; it is named after the object that holds it
 				foreach (TextMesh textMesh in gameObject.GetComponents<TextMesh>())
 				{
-					texts.Add("  text " + gameObject.name + ": " + textMesh.text);
+					MeshRenderer[] renderers = gameObject.GetComponents<MeshRenderer>();
+					if (textMesh.text.Trim().Length > 0 && (renderers.Length == 0 || renderers[0].enabled))
+					{
+						texts.Add("  text " + holderName(gameObject.transform) + ": " + textMesh.text.Trim());
+					}
 				}
 				// Scene3DText.Create3DText names the text it builds "Text_" + text
 				if (gameObject.name.StartsWith("Text_"))
 				{
-					texts.Add("  text " + (gameObject.transform.parent != null ? gameObject.transform.parent.name : "") + ": " + gameObject.name.Substring(5));
+					texts.Add("  text " + holderName(gameObject.transform.parent) + ": " + gameObject.name.Substring(5));
 				}
 			}
 			texts.ForEach(Console.WriteLine);

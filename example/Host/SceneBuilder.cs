@@ -17,6 +17,13 @@ namespace Host
 			((GameObject) Resources.Load("Prefabs/Arrow2")).AddComponent<ObjectArrow>();
 			// the gem tag's label shows the price the code sets, not a text key
 			((GameObject) Resources.Load("Prefabs/GemTag")).AddComponent<ObjectNewLabel>().textKey = "EMPTY";
+			((GameObject) Resources.Load("Prefabs/GemTag")).AddComponent<ObjectAnimatorRotate>();
+			// an item's box shows its available and its selected halo (Colors.*_HALO_INDEX)
+			foreach (string box in new string[] { "Prefabs/LevelObjectBoxToolbar", "Prefabs/LevelObjectBoxInventory" })
+			{
+				((GameObject) Resources.Load(box)).AddComponent<ObjectHalo>();
+				((GameObject) Resources.Load(box)).AddComponent<ObjectHalo>();
+			}
 		}
 
 		// the hands and arrows that point at a button are made by the game's code (SceneUtils.addNewHandArrow)
@@ -46,7 +53,7 @@ namespace Host
 				// the menu puts the Facebook button's gem tag on the button's parent, and starts the play button's animation
 				Transform root = new GameObject("MainMenuRoot").transform;
 				new GameObject("ButtonSocialMedia").transform.parent = root;
-				GameObject buttonPlay = new GameObject("ButtonPlay");
+				GameObject buttonPlay = addSceneObject("ButtonPlay", GameAction.MENU_PACKS);
 				buttonPlay.transform.parent = root;
 				buttonPlay.AddComponent<ObjectAnimatorScale>().enabled = false;
 			}
@@ -73,6 +80,31 @@ namespace Host
 			}
 			addSceneObject("ButtonBack", GameAction.BACK);
 			addScreenFader();
+			addPrompt();
+		}
+
+		// the prompt's parts, tagged "Prompt": ScenePrompt shows and hides them by layer, sets its texts (each drawn
+		// with a material) and the buttons' actions, restarts the buttons' animators and their halos
+		private static void addPrompt()
+		{
+			Material material = (Material) Resources.Load("Materials/Prompt", typeof(Material));
+			foreach (string name in new string[] { "Prompt1", "Prompt2", "PromptCoinsTitle", "PromptHintsTitle", "PromptCoin", "PromptHint", "ButtonOK", "ButtonNOK" })
+			{
+				GameObject part = new GameObject(name);
+				part.tag = "Prompt";
+				part.layer = GameFlow.HIDDEN_LAYER;
+				if (name.StartsWith("Button"))
+				{
+					part.AddComponent<SceneObject>();
+					part.AddComponent<ObjectAnimatorScale>();
+					part.AddComponent<MeshRenderer>();
+					part.AddComponent<ObjectHalo>();
+				}
+				else if (name.EndsWith("Title") || name.StartsWith("Prompt") && name.Length == 7)
+				{
+					part.AddComponent<Object3DText>().materials.Add(material);
+				}
+			}
 		}
 
 		private static void addMainObject(Type manager, GameAction backAction)
@@ -88,12 +120,14 @@ namespace Host
 			return gameObject;
 		}
 
-		// the fade draws on the fader's GUITexture and its speed is set in the scene; the intro waits for the fade to end
+		// the fade draws on the fader's GUITexture and its speed is set in the scene; the intro waits for the fade to end;
+		// a scene change fades the sounds out with the fader's SceneAudioFader
 		private static void addScreenFader()
 		{
 			GameObject screenFader = new GameObject("ScreenFader");
 			screenFader.AddComponent<GUITexture>();
 			screenFader.AddComponent<CameraFade>().animationDeltaFade = 50;
+			screenFader.AddComponent<SceneAudioFader>();
 		}
 	}
 }
