@@ -50,9 +50,10 @@ namespace Host
 			if ("MainMenu".Equals(sceneName))
 			{
 				addMainObject(typeof(SceneMainMenuManager), GameAction.EXIT_PROMPT);
-				// the menu puts the Facebook button's gem tag on the button's parent, and starts the play button's animation
+				// the menu puts the Facebook button's gem tag on the button's parent, and starts the play button's animation;
+				// the Facebook like changes the button's action (the scene's own, for a player who has not liked yet)
 				Transform root = new GameObject("MainMenuRoot").transform;
-				new GameObject("ButtonSocialMedia").transform.parent = root;
+				addSceneObject("ButtonSocialMedia", GameAction.SHOW_FACEBOOK_LIKE_PROMPT).transform.parent = root;
 				GameObject buttonPlay = addSceneObject("ButtonPlay", GameAction.MENU_PACKS);
 				buttonPlay.transform.parent = root;
 				buttonPlay.AddComponent<ObjectAnimatorScale>().enabled = false;
@@ -104,6 +105,23 @@ namespace Host
 				{
 					part.AddComponent<Object3DText>().materials.Add(material);
 				}
+			}
+			addGemPacks();
+		}
+
+		// the gem packs the prompt offers, prompt parts too: each with its purchase action, and the animators
+		// ScenePrompt.updateGemsPack restarts on the pack and on its turning first child
+		private static void addGemPacks()
+		{
+			string[] names = { "PackSmall", "PackMedium", "PackBig" };
+			GameAction[] actions = { GameAction.PURCHASE_SMALL_PACK, GameAction.PURCHASE_MEDIUM_PACK, GameAction.PURCHASE_BIG_PACK };
+			for (int i = 0; i < names.Length; i++)
+			{
+				GameObject pack = addSceneObject(names[i], actions[i]);
+				pack.tag = "Prompt";
+				pack.layer = GameFlow.HIDDEN_LAYER;
+				pack.AddComponent<ObjectAnimatorScale>();
+				new GameObject("PackRot").AddComponent<ObjectAnimatorRotate>().transform.parent = pack.transform;
 			}
 		}
 

@@ -17,8 +17,11 @@ namespace scene
 			BLOCKED
 		}
 
-		// The codes server is set by the environment (BOMBASTIC_CODES_URL); the code's encrypted form is appended to it.
-		public static readonly string VALIDATE_CODE_URL = Environment.GetEnvironmentVariable("BOMBASTIC_CODES_URL") ?? string.Empty;
+		// The codes server is set by the environment (BOMBASTIC_CODES_URL), read when a code is sent; the code's encrypted form is appended to it.
+		public static string VALIDATE_CODE_URL
+		{
+			get { return Environment.GetEnvironmentVariable("BOMBASTIC_CODES_URL") ?? string.Empty; }
+		}
 
 		// Store names by game id (Constants.GAME_ID_*), searched on the store.
 		private static readonly string[] GAME_NAMES = { null, "Bombastic", "Tic Tac Toe 3D", "Bombastic Memory", "Crazy Maze Lite", "Crazy Maze" };

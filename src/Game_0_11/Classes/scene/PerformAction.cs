@@ -235,6 +235,7 @@ namespace scene {
 				// Hide hands when showing prompt from level end 
 				hideHands();
 				ScenePromptManager.showLevelEndSocialMedia(false);
+				GameObject.Find("ButtonOK").GetComponent<SceneObject>().refId = GameFlow.levelId;
 				GameObject scenePrompt = GameObject.Find("ButtonBack");
 				SceneUtils.prepareTransitions(scenePrompt, true);
 				scenePrompt.GetComponent<SceneObject>().action = GameAction.NEXT_LEVEL;
