@@ -86,6 +86,12 @@ namespace Host
 		private static void press(string[] words)
 		{
 			GameObject pressed = GameObject.Find(words[1]);
+			if (pressed == null)
+			{
+				// GameObject.Find finds active objects only, as a tap reaches only what is shown
+				Console.WriteLine("no object " + words[1] + " to press");
+				return;
+			}
 			// an object the builder made for other needs stands for a scene button too
 			SceneObject sceneObject = pressed.GetComponent<SceneObject>() ?? pressed.AddComponent<SceneObject>();
 			if (sceneObject.action == GameAction.NONE && words.Length > 2)
