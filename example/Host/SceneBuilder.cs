@@ -24,6 +24,15 @@ namespace Host
 				((GameObject) Resources.Load(box)).AddComponent<ObjectHalo>();
 				((GameObject) Resources.Load(box)).AddComponent<ObjectHalo>();
 			}
+			prepareMenuPrefabs();
+		}
+
+		// a bought world's or item's gem tag goes away showing its effect, a child tagged "Effect" (SceneUtils.animateAndHideObject)
+		private static void prepareMenuPrefabs()
+		{
+			GameObject effect = new GameObject("Effect");
+			effect.tag = "Effect";
+			effect.transform.parent = ((GameObject) Resources.Load("Prefabs/GemTag")).transform;
 		}
 
 		// the hands and arrows that point at a button are made by the game's code (SceneUtils.addNewHandArrow)
@@ -53,7 +62,8 @@ namespace Host
 				// the menu puts the Facebook button's gem tag on the button's parent, and starts the play button's animation
 				Transform root = new GameObject("MainMenuRoot").transform;
 				new GameObject("ButtonSocialMedia").transform.parent = root;
-				GameObject buttonPlay = addSceneObject("ButtonPlay", GameAction.MENU_PACKS);
+				// the play button claims a due daily gift first: the menu (or the claim) switches it to MENU_PACKS
+				GameObject buttonPlay = addSceneObject("ButtonPlay", GameAction.CLAIM_DAILY_GIFT_PROMPT);
 				buttonPlay.transform.parent = root;
 				buttonPlay.AddComponent<ObjectAnimatorScale>().enabled = false;
 			}
@@ -61,6 +71,7 @@ namespace Host
 			{
 				// ScenePacksManager is internal to the game
 				addMainObject(typeof(GameManager).Assembly.GetType("scene.ScenePacksManager"), GameAction.MENU_MAIN);
+				addPackButtons();
 			}
 			else if ("LevelsMenu".Equals(sceneName))
 			{
@@ -73,6 +84,7 @@ namespace Host
 			else if ("GemsMenu".Equals(sceneName))
 			{
 				addMainObject(typeof(SceneGemsShopManager), GameAction.MENU_MAIN);
+				addGemsShopTags();
 			}
 			else if ("Level".Equals(sceneName))
 			{
@@ -105,6 +117,26 @@ namespace Host
 					part.AddComponent<Object3DText>().materials.Add(material);
 				}
 			}
+		}
+
+		// each world's button opens its pack's levels: the scene sets the pack on it (ScenePacksManager changes only
+		// the action, of an unbought world's button, and enableWorld sets it back)
+		private static void addPackButtons()
+		{
+			string[] packs = { "Tutorial", "Fire", "Ice", "Lightning", "Water" };
+			for (int i = 0; i < packs.Length; i++)
+			{
+				SceneObject button = GameObject.Find("Objects" + packs[i]).GetComponent<SceneObject>();
+				button.action = GameAction.MENU_LEVELS;
+				button.refId = i + 1;
+			}
+		}
+
+		// the shop's gem tags show the price the code sets, not a text key
+		private static void addGemsShopTags()
+		{
+			GameObject.Find("GemTagPackWater").AddComponent<ObjectNewLabel>().textKey = "EMPTY";
+			GameObject.Find("GemTagShield").AddComponent<ObjectNewLabel>().textKey = "EMPTY";
 		}
 
 		private static void addMainObject(Type manager, GameAction backAction)
