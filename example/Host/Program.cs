@@ -85,7 +85,7 @@ namespace Host
 		// taps the object as InputManager does on a tap
 		private static void press(string[] words)
 		{
-			GameObject pressed = GameObject.Find(words[1]);
+			GameObject pressed = find(words[1]);
 			// an object the builder made for other needs stands for a scene button too
 			SceneObject sceneObject = pressed.GetComponent<SceneObject>() ?? pressed.AddComponent<SceneObject>();
 			if (sceneObject.action == GameAction.NONE && words.Length > 2)
@@ -94,7 +94,12 @@ namespace Host
 				sceneObject.action = (GameAction) Enum.Parse(typeof(GameAction), words[2]);
 				sceneObject.refId = words.Length > 3 ? int.Parse(words[3]) : 0;
 			}
-			EventsManager.addEvent(new SceneEvent(EEventType.SCENE_OBJECT_PRESSED, pressed));
+			// a tap's end skips the tip shown; an object with no action is not pressed
+			EventsManager.addEvent(new GameEvent(EEventType.SKIP));
+			if (sceneObject.action != GameAction.NONE)
+			{
+				EventsManager.addEvent(new SceneEvent(EEventType.SCENE_OBJECT_PRESSED, pressed));
+			}
 			runUntilIdle(pressed);
 		}
 
@@ -128,6 +133,37 @@ namespace Host
 			}
 		}
 
+		// NAME, or NAME#N for the Nth of the objects that show lists under a name several share
+		private static GameObject find(string name)
+		{
+			int hash = name.LastIndexOf('#');
+			int index;
+			if (hash > 0 && int.TryParse(name.Substring(hash + 1), out index))
+			{
+				List<GameObject> named = listed().FindAll(gameObject => gameObject.name == name.Substring(0, hash));
+				if (index >= 1 && index <= named.Count)
+				{
+					return named[index - 1];
+				}
+			}
+			return GameObject.Find(name);
+		}
+
+		// the visible objects with a SceneObject, in the order show lists them
+		private static List<GameObject> listed()
+		{
+			List<GameObject> objects = new List<GameObject>();
+			foreach (GameObject gameObject in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+			{
+				// GetComponents: asking a blank placeholder GetComponent would add a blank one
+				if (gameObject.layer != GameFlow.HIDDEN_LAYER && gameObject.GetComponents<SceneObject>().Length > 0)
+				{
+					objects.Add(gameObject);
+				}
+			}
+			return objects;
+		}
+
 		private static bool isIdle()
 		{
 			if (EventsManager.getEvents().Count > 0)
@@ -153,10 +189,18 @@ namespace Host
 			return transform != null ? transform.name : "";
 		}
 
+		// the name press finds the object by: its own, or NAME#N where several listed objects share it
+		private static string listedName(List<GameObject> listed, GameObject gameObject)
+		{
+			List<GameObject> named = listed.FindAll(other => other.name == gameObject.name);
+			return named.Count > 1 ? gameObject.name + "#" + (named.IndexOf(gameObject) + 1) : gameObject.name;
+		}
+
 		private static void show()
 		{
 			Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
 			List<string> texts = new List<string>();
+			List<GameObject> listed = Program.listed();
 			foreach (GameObject gameObject in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
 			{
 				if (gameObject.layer == GameFlow.HIDDEN_LAYER)
@@ -166,7 +210,7 @@ namespace Host
 				// GetComponents: asking a blank placeholder GetComponent would add a blank one
 				foreach (SceneObject sceneObject in gameObject.GetComponents<SceneObject>())
 				{
-					Console.WriteLine("  " + gameObject.name + " " + sceneObject.action + (sceneObject.refId != 0 ? " " + sceneObject.refId : ""));
+					Console.WriteLine("  " + listedName(listed, gameObject) + " " + sceneObject.action + (sceneObject.refId != 0 ? " " + sceneObject.refId : ""));
 				}
 				// a text shows while its renderer is on; it is named after the object that holds it
 				foreach (TextMesh textMesh in gameObject.GetComponents<TextMesh>())

@@ -77,10 +77,22 @@ namespace Host
 			else if ("Level".Equals(sceneName))
 			{
 				addMainObject(typeof(SceneLevelManager), GameAction.MENU_LEVELS);
+				addLevelParts();
 			}
 			addSceneObject("ButtonBack", GameAction.BACK);
 			addScreenFader();
 			addPrompt();
+		}
+
+		// the level's star counters take the lit material and start their animator (ObjectAnimator is abstract) when a star is picked
+		private static void addLevelParts()
+		{
+			foreach (string name in new string[] { "Stars1", "Stars2", "Stars3" })
+			{
+				GameObject stars = new GameObject(name);
+				stars.AddComponent<MeshRenderer>();
+				stars.AddComponent<ObjectAnimatorScale>().enabled = false;
+			}
 		}
 
 		// the prompt's parts, tagged "Prompt": ScenePrompt shows and hides them by layer, sets its texts (each drawn

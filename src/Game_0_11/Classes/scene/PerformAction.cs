@@ -895,6 +895,7 @@ namespace scene {
 				} else {
 					SceneManager.LoadScene(scene);
 					GameFlow.asyncOperation = null;
+					GameFlow.prompt = EPromptButtons.NONE;
 				}
 			}
 		} catch (System.Exception exception) {

@@ -1,0 +1,69 @@
+using scene;
+using UnityEngine;
+using Xunit;
+
+namespace Bombastic.Tests
+{
+	// Levels played through the Level scene's own code (SceneLevelManager, PerformAction, GameFlow) as a player taps.
+	public class LevelPlayThroughSceneTests : System.IDisposable
+	{
+		// fresh progress (the game's own reset), then the main menu, the packs, the tutorial's levels and level 1
+		private static void toLevel1()
+		{
+			GameSession.start();
+			PerformAction.performAction(GameAction.RESET, 0);
+			toMainMenu();
+			GameSession.run("press ButtonPlay");
+			GameSession.run("press ObjectsTutorial MENU_LEVELS 1");
+			GameSession.run("press Level1Button");
+			Assert.Equal("Level", GameSession.scene());
+		}
+
+		private static void toMainMenu()
+		{
+			if (!"MainMenu".Equals(GameSession.scene()))
+			{
+				// the first call asks for the scene, the second loads it
+				PerformAction.performAction(GameAction.MENU_MAIN, 0);
+				PerformAction.performAction(GameAction.MENU_MAIN, 0);
+				GameSession.run("wait 1");
+			}
+		}
+
+		// the next test finds the game in the main menu, where it starts
+		public void Dispose()
+		{
+			toMainMenu();
+		}
+
+		[Fact]
+		public void Level1WithItsArrowOnItsSpotEndsInSuccessAndIsSavedWithItsStars()
+		{
+			toLevel1();
+			GameSession.run("press LevelObjectBoxToolbar(Clone)T0");
+			GameSession.run("press LevelObjectSpot(Clone) LEVEL_ITEM");
+			GameSession.run("press ButtonPlay LEVEL_PLAY");
+			GameSession.run("wait 20");
+			Assert.True(GameFlow.level.isEndedSuccess());
+			Assert.Equal(3, Levels.getStarCount(1));
+			// finished (10), every object collected (10), 3 stars; one level ended
+			Assert.Equal(23, PlayerPrefs.GetInt("LF1", 0));
+			Assert.Equal(1, PlayerPrefs.GetInt("LE", 0));
+			Assert.Equal(GameAction.NEXT_LEVEL, GameObject.Find("ButtonBack").GetComponent<SceneObject>().action);
+		}
+
+		[Fact]
+		public void AfterARetryTheReloadedLevelsBackButtonAsksToExitAtOnce()
+		{
+			toLevel1();
+			GameSession.run("press ButtonPlay LEVEL_PLAY");
+			GameSession.run("press ButtonRetry");
+			GameSession.run("press ButtonOK");
+			Assert.Equal("Level", GameSession.scene());
+			GameSession.run("press ButtonPlay LEVEL_PLAY");
+			GameSession.run("press ButtonBack");
+			Assert.Equal(EPromptButtons.OK_NOK, GameFlow.prompt);
+			Assert.Equal(GameAction.BACK, GameObject.Find("ButtonOK").GetComponent<SceneObject>().action);
+		}
+	}
+}
