@@ -896,6 +896,7 @@ namespace scene {
 				} else {
 					SceneManager.LoadScene(scene);
 					GameFlow.asyncOperation = null;
+					GameFlow.prompt = EPromptButtons.NONE;
 				}
 			}
 		} catch (System.Exception exception) {
