@@ -13,6 +13,7 @@ namespace Host
 		// the prefabs are missing art too, but the game asks these for their abstract ObjectBlocking script
 		public static void PreparePrefabs()
 		{
+			prepareInventoryPrefabs();
 			((GameObject) Resources.Load("Prefabs/Hand")).AddComponent<ObjectHand>();
 			((GameObject) Resources.Load("Prefabs/Arrow2")).AddComponent<ObjectArrow>();
 			// the gem tag's label shows the price the code sets, not a text key
@@ -24,6 +25,12 @@ namespace Host
 				((GameObject) Resources.Load(box)).AddComponent<ObjectHalo>();
 				((GameObject) Resources.Load(box)).AddComponent<ObjectHalo>();
 			}
+		}
+
+		// InventoryMenu: the inventory's tutorial tips are animated by their abstract ObjectAnimator script
+		private static void prepareInventoryPrefabs()
+		{
+			((GameObject) Resources.Load("Prefabs/TipInfo")).AddComponent<ObjectAnimatorScale>();
 		}
 
 		// the hands and arrows that point at a button are made by the game's code (SceneUtils.addNewHandArrow)

@@ -1,0 +1,74 @@
+using System.Collections.Generic;
+using model;
+using scene;
+using UnityEngine;
+using Xunit;
+
+namespace Bombastic.Tests
+{
+	// The inventory as a player runs it: RESET2 marks levels 1-5 finished, which earns the bronze key (level 4's pickup).
+	public class InventoryTests
+	{
+		// the other scene tests start from the main menu with fresh progress, as the game starts
+		private static void backToTheMainMenuWithFreshProgress()
+		{
+			GameSession.run("press ButtonReset RESET");
+			GameSession.run("back");
+			GameSession.run("back");
+			Assert.Equal("MainMenu", GameSession.scene());
+		}
+
+		[Fact]
+		public void AnItemChosenInTheInventoryMenuIsSavedWhenLeavingItForTheLevelsMenu()
+		{
+			GameSession.run("press ButtonReset RESET2");
+			GameSession.run("press ObjectsTutorial MENU_LEVELS 1");
+			GameSession.run("press ButtonInventory MENU_INVENTORY_LEVELS 1");
+			Assert.Equal("InventoryMenu", GameSession.scene());
+			GameSession.run("press PlaceLevelObjectKB");
+			GameSession.run("press Slot(1)");
+			Assert.Equal("KB", LevelObjectsInfos.getItemId(GameObject.Find("MainObject").GetComponent<SceneInventoryManager>().getInventory().getNewObjects()[0], false));
+			// the item's move keeps the game busy a second: the back key waits for it
+			GameSession.run("wait 1");
+			GameSession.run("back");
+			Assert.Equal("LevelsMenu", GameSession.scene());
+			Assert.Equal("KB,", PlayerPrefs.GetString("IS", null));
+			Assert.Equal(1, PlayerPrefs.GetInt("IU", 0));
+			backToTheMainMenuWithFreshProgress();
+		}
+
+		// the Level scene builds its level as here, from GameFlow.inventory that the levels menu loads from the saved items;
+		// a finished level has lost its collected stars and with them its hints, so the moves are the unplayed level's
+		private static Level playLevel5()
+		{
+			Level level = LevelFactory.getLevel(GameFlow.inventory, GameFlow.gemShop, 5, true);
+			List<KeyValuePair<LevelObject, LevelObjectSpot>> moves = new List<KeyValuePair<LevelObject, LevelObjectSpot>>();
+			foreach (string hint in LevelFactory.getLevel(null, new List<string>(), 5, false).getHints())
+			{
+				string[] parts = hint.Split(',');
+				moves.Add(new KeyValuePair<LevelObject, LevelObjectSpot>(level.getToolbar().getItems()[int.Parse(parts[0])], (LevelObjectSpot) level.getLevelObject(ELevelObjectType.SPOT, int.Parse(parts[1]))));
+			}
+			LevelPlay.run(level, moves);
+			// the level played here is not the scene's: its events (ball moves, level end) are not for the menu
+			EventsManager.clearEvents();
+			return level;
+		}
+
+		[Fact]
+		public void Level5EndsInSuccessOnlyWithTheBronzeKeySelectedInTheInventory()
+		{
+			GameSession.run("press ButtonReset RESET2");
+			GameSession.run("press ObjectsTutorial MENU_LEVELS 1");
+			Assert.False(playLevel5().isEndedSuccess());
+
+			GameSession.run("press ButtonInventory MENU_INVENTORY_LEVELS 1");
+			GameSession.run("press PlaceLevelObjectKB");
+			GameSession.run("press Slot(1)");
+			GameSession.run("wait 1");
+			GameSession.run("back");
+			Assert.Equal("LevelsMenu", GameSession.scene());
+			Assert.True(playLevel5().isEndedSuccess());
+			backToTheMainMenuWithFreshProgress();
+		}
+	}
+}
