@@ -109,7 +109,7 @@ namespace Host
 			runUntilIdle(pressed);
 		}
 
-		// runs frames until no event is queued and no transition runs, at most 10 simulated seconds; a scene change
+		// runs frames until no event is queued, the game isn't busy and no transition runs, at most 10 simulated seconds; a scene change
 		// still waiting then for the end of a camera transition that the missing scene would run is done as that end does it
 		private static void runUntilIdle(GameObject pressed)
 		{
@@ -172,7 +172,8 @@ namespace Host
 
 		private static bool isIdle()
 		{
-			if (EventsManager.getEvents().Count > 0)
+			// a busy game drops taps (InputManager), so it isn't idle either
+			if (EventsManager.getEvents().Count > 0 || GameManager.getGameManager().isBusy())
 			{
 				return false;
 			}

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using scene;
 using Xunit;
 
 // The game keeps its state in statics (GameFlow, Configs, the engine's scene), so the tests run one at a time.
@@ -33,6 +34,19 @@ namespace Bombastic.Tests
 		{
 			start();
 			Host.Program.Command(command);
+		}
+
+		// the main menu loaded anew with no prompt open, wherever the last test left the game
+		public static void mainMenu()
+		{
+			start();
+			PerformAction.performAction(GameAction.CLOSE_PROMPT, 0);
+			// the first call asks for the scene, the second loads it
+			GameFlow.asyncOperation = null;
+			PerformAction.performAction(GameAction.MENU_MAIN, 0);
+			PerformAction.performAction(GameAction.MENU_MAIN, 0);
+			run("wait 1");
+			Assert.Equal("MainMenu", scene());
 		}
 
 		public static string scene()

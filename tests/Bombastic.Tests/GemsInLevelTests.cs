@@ -12,8 +12,7 @@ namespace Bombastic.Tests
 		// finished and the gems earned there are set through Configs (too long to play through the host); the fire levels' menu
 		private static void toFireLevels(int gems)
 		{
-			GameSession.start();
-			toMainMenu();
+			GameSession.mainMenu();
 			GameSession.run("press ButtonReset2 RESET2");
 			GameSession.run("press ButtonPlay");
 			GameSession.run("press ObjectsFire");
@@ -26,17 +25,6 @@ namespace Bombastic.Tests
 			Configs.addTotalCoins(gems);
 			GameSession.run("press ObjectsFire");
 			Assert.Equal("LevelsMenu", GameSession.scene());
-		}
-
-		private static void toMainMenu()
-		{
-			if (!"MainMenu".Equals(GameSession.scene()))
-			{
-				// the first call asks for the scene, the second loads it
-				PerformAction.performAction(GameAction.MENU_MAIN, 0);
-				PerformAction.performAction(GameAction.MENU_MAIN, 0);
-				GameSession.run("wait 1");
-			}
 		}
 
 		private static GameAction action(string name)
@@ -64,7 +52,7 @@ namespace Bombastic.Tests
 
 		public void Dispose()
 		{
-			toMainMenu();
+			GameSession.mainMenu();
 		}
 
 		[Fact]
@@ -126,7 +114,8 @@ namespace Bombastic.Tests
 			Assert.Equal("1/1", GameSession.text("HintsTitle"));
 			GameObject hand = hintHand();
 			Vector3 start = hand.transform.position;
-			GameSession.run("wait 2");
+			// the hand's move takes 2 s and starts again
+			GameSession.run("wait 0.5");
 			Assert.Equal(GameFlow.TOOLBAR_LAYER, hand.layer);
 			Assert.NotEqual(start, hand.transform.position);
 

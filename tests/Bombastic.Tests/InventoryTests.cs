@@ -21,7 +21,8 @@ namespace Bombastic.Tests
 		[Fact]
 		public void AnItemChosenInTheInventoryMenuIsSavedWhenLeavingItForTheLevelsMenu()
 		{
-			GameSession.run("press ButtonReset RESET2");
+			GameSession.mainMenu();
+			GameSession.run("press ButtonReset2 RESET2");
 			GameSession.run("press ObjectsTutorial MENU_LEVELS 1");
 			GameSession.run("press ButtonInventory MENU_INVENTORY_LEVELS 1");
 			Assert.Equal("InventoryMenu", GameSession.scene());
@@ -57,7 +58,8 @@ namespace Bombastic.Tests
 		[Fact]
 		public void Level5EndsInSuccessOnlyWithTheBronzeKeySelectedInTheInventory()
 		{
-			GameSession.run("press ButtonReset RESET2");
+			GameSession.mainMenu();
+			GameSession.run("press ButtonReset2 RESET2");
 			GameSession.run("press ObjectsTutorial MENU_LEVELS 1");
 			Assert.False(playLevel5().isEndedSuccess());
 

@@ -12,28 +12,17 @@ namespace Bombastic.Tests
 		{
 			GameSession.start();
 			PerformAction.performAction(GameAction.RESET, 0);
-			toMainMenu();
+			GameSession.mainMenu();
 			GameSession.run("press ButtonPlay");
 			GameSession.run("press ObjectsTutorial MENU_LEVELS 1");
 			GameSession.run("press Level1Button");
 			Assert.Equal("Level", GameSession.scene());
 		}
 
-		private static void toMainMenu()
-		{
-			if (!"MainMenu".Equals(GameSession.scene()))
-			{
-				// the first call asks for the scene, the second loads it
-				PerformAction.performAction(GameAction.MENU_MAIN, 0);
-				PerformAction.performAction(GameAction.MENU_MAIN, 0);
-				GameSession.run("wait 1");
-			}
-		}
-
 		// the next test finds the game in the main menu, where it starts
 		public void Dispose()
 		{
-			toMainMenu();
+			GameSession.mainMenu();
 		}
 
 		[Fact]

@@ -8,23 +8,6 @@ namespace Bombastic.Tests
 	// The menus through the host: worlds bought with gems, the daily gift, the sound setting, the resets.
 	public class MenuTests
 	{
-		// back up to the main menu from wherever the last test left the game, no prompt open
-		private static void mainMenu()
-		{
-			for (int i = 0; i < 8 && (GameSession.scene() != "MainMenu" || GameFlow.prompt != EPromptButtons.NONE); i++)
-			{
-				if (GameFlow.prompt != EPromptButtons.NONE)
-				{
-					GameSession.run("press ButtonNOK");
-				}
-				else
-				{
-					GameSession.run("back");
-				}
-			}
-			Assert.Equal("MainMenu", GameSession.scene());
-		}
-
 		private static string action(string name)
 		{
 			return GameObject.Find(name).GetComponent<SceneObject>().action.ToString();
@@ -33,8 +16,7 @@ namespace Bombastic.Tests
 		[Fact]
 		public void AWorldIsBoughtWithEnoughGemsAndNotWithout()
 		{
-			GameSession.start();
-			mainMenu();
+			GameSession.mainMenu();
 			GameSession.run("press ButtonReset2 RESET2");
 			Assert.Equal(1, PlayerPrefs.GetInt("TC", 0));
 			GameSession.run("press ButtonPlay");
@@ -64,8 +46,7 @@ namespace Bombastic.Tests
 		[Fact]
 		public void TheDailyGiftIsClaimedOnceADay()
 		{
-			GameSession.start();
-			mainMenu();
+			GameSession.mainMenu();
 			GameSession.run("press ButtonReset2 RESET2");
 			// a level finished on an earlier day, as the level end and GameFlow.saveTime leave it
 			PlayerPrefs.SetInt("LE", 1);
@@ -91,8 +72,7 @@ namespace Bombastic.Tests
 		[Fact]
 		public void TheSoundButtonStopsAndRestartsTheMusicAndIsKept()
 		{
-			GameSession.start();
-			mainMenu();
+			GameSession.mainMenu();
 			AudioSource music = GameObject.Find("GameManager").GetComponents<AudioSource>()[0];
 			GameSession.run("press ButtonSound SOUND");
 			if (PlayerPrefs.GetInt("OS", 1) == 1)
@@ -109,8 +89,7 @@ namespace Bombastic.Tests
 		[Fact]
 		public void Reset2MarksTheFirstFiveLevelsFinishedAndResetClearsThem()
 		{
-			GameSession.start();
-			mainMenu();
+			GameSession.mainMenu();
 			GameSession.run("press ButtonReset2 RESET2");
 			for (int levelId = 1; levelId <= 5; levelId++)
 			{

@@ -10,17 +10,6 @@ namespace Bombastic.Tests
 	// The outside services through their stand-ins, on the main menu as a player reaches them.
 	public class ServicesTests
 	{
-		private static void onMainMenu()
-		{
-			GameSession.start();
-			PerformAction.performAction(GameAction.CLOSE_PROMPT, 0);
-			for (int i = 0; i < 4 && !"MainMenu".Equals(GameSession.scene()); i++)
-			{
-				GameSession.run("back");
-			}
-			Assert.Equal("MainMenu", GameSession.scene());
-		}
-
 		private static string promptKey(string part)
 		{
 			return GameObject.Find(part).GetComponent<Object3DText>().textKey;
@@ -29,7 +18,7 @@ namespace Bombastic.Tests
 		[Fact]
 		public void AGemPackAnswersUnpaidThenPaidOnlyWhenTheTestSetsTheStoreSo()
 		{
-			onMainMenu();
+			GameSession.mainMenu();
 			PlayerPrefs.SetInt("TC", 0);
 			PlayerPrefs.SetInt("BR", 0);
 			GameSession.run("press ButtonGems SHOW_GEMS_INFO_PROMPT");
@@ -64,7 +53,7 @@ namespace Bombastic.Tests
 		[Fact]
 		public void TheFacebookLikeOpensThePageAndRewardsFiveGemsOnce()
 		{
-			onMainMenu();
+			GameSession.mainMenu();
 			PlayerPrefs.SetInt("TC", 0);
 			PlayerPrefs.SetInt("FL", 0);
 			TextWriter console = Console.Out;
@@ -95,7 +84,7 @@ namespace Bombastic.Tests
 		public void ACodeIsRefusedAtOnceForABadCharacterAndByTheCodesServerWhenWellFormed()
 		{
 			Environment.SetEnvironmentVariable("BOMBASTIC_CODES_URL", CodesServer.CodesServerStandIn.Start());
-			onMainMenu();
+			GameSession.mainMenu();
 			PlayerPrefs.SetInt("CU", 0);
 			int refused = CodesServer.CodesServerStandIn.refused;
 			UnityEngine.UI.InputField input = GameObject.Find("InputField").GetComponent<UnityEngine.UI.InputField>();

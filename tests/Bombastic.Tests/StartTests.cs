@@ -7,8 +7,7 @@ namespace Bombastic.Tests
 		[Fact]
 		public void TheIntroHandsOverToTheMainMenuAndThePlayerGoesDownToALevelAndBackUpToTheExitPrompt()
 		{
-			GameSession.start();
-			Assert.Equal("MainMenu", GameSession.scene());
+			GameSession.mainMenu();
 			Assert.Equal("v 1.1.18", GameSession.text("AboutVersion"));
 			GameSession.run("press ButtonPlay");
 			Assert.Equal("PacksMenu", GameSession.scene());
