@@ -43,13 +43,7 @@ namespace Bombastic.Tests
 		private static Level playLevel5()
 		{
 			Level level = LevelFactory.getLevel(GameFlow.inventory, GameFlow.gemShop, 5, true);
-			List<KeyValuePair<LevelObject, LevelObjectSpot>> moves = new List<KeyValuePair<LevelObject, LevelObjectSpot>>();
-			foreach (string hint in LevelFactory.getLevel(null, new List<string>(), 5, false).getHints())
-			{
-				string[] parts = hint.Split(',');
-				moves.Add(new KeyValuePair<LevelObject, LevelObjectSpot>(level.getToolbar().getItems()[int.Parse(parts[0])], (LevelObjectSpot) level.getLevelObject(ELevelObjectType.SPOT, int.Parse(parts[1]))));
-			}
-			LevelPlay.run(level, moves);
+			LevelPlay.run(level, LevelPlay.solutionMoves(level, LevelFactory.getLevel(null, new List<string>(), 5, false).getHints()));
 			// the level played here is not the scene's: its events (ball moves, level end) are not for the menu
 			EventsManager.clearEvents();
 			return level;

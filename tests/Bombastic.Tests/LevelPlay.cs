@@ -41,8 +41,14 @@ namespace Bombastic.Tests
 
 		public static List<KeyValuePair<LevelObject, LevelObjectSpot>> solutionMoves(Level level)
 		{
+			return solutionMoves(level, level.getHints());
+		}
+
+		// the hints ("toolbarIndex,spotIndex") as moves on this level's toolbar items and spots
+		public static List<KeyValuePair<LevelObject, LevelObjectSpot>> solutionMoves(Level level, List<string> hints)
+		{
 			List<KeyValuePair<LevelObject, LevelObjectSpot>> moves = new List<KeyValuePair<LevelObject, LevelObjectSpot>>();
-			foreach (string hint in level.getHints())
+			foreach (string hint in hints)
 			{
 				string[] parts = hint.Split(',');
 				LevelObject item = level.getToolbar().getItems()[int.Parse(parts[0])];
