@@ -63,6 +63,11 @@ namespace Host
 				GameObject mainObject = GameObject.Find("MainObject");
 				runUntilIdle(mainObject.GetComponent<SceneObject>().action == GameAction.EXIT_PROMPT ? mainObject : GameObject.Find("ButtonBack"));
 			}
+			else if ("type".Equals(words[0]) && words.Length > 1)
+			{
+				// the keyboard's part: the text typed into the scene's input field
+				GameObject.Find("InputField").GetComponent<UnityEngine.UI.InputField>().text = line.Substring(words[0].Length).Trim();
+			}
 			else if ("wait".Equals(words[0]) && words.Length > 1)
 			{
 				PlayerLoopHost.RunSeconds(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
@@ -77,7 +82,7 @@ namespace Host
 			}
 			else
 			{
-				Console.WriteLine("commands: press NAME [ACTION [REFID]], back, wait SECONDS, show, quit");
+				Console.WriteLine("commands: press NAME [ACTION [REFID]], back, type TEXT, wait SECONDS, show, quit");
 			}
 			return !PlayerLoopHost.QuitRequested;
 		}
@@ -86,10 +91,16 @@ namespace Host
 		private static void press(string[] words)
 		{
 			GameObject pressed = find(words[1]);
-			if (pressed == null)
+			// GameObject.Find finds active objects only, and InputManager's raycast only the camera's layer, as a tap reaches only what is shown
+			if (pressed == null || pressed.layer == GameFlow.HIDDEN_LAYER)
 			{
-				// GameObject.Find finds active objects only, as a tap reaches only what is shown
 				Console.WriteLine("no object " + words[1] + " to press");
+				return;
+			}
+			GameAction action = GameAction.NONE;
+			if (words.Length > 2 && !Enum.TryParse(words[2], out action))
+			{
+				Console.WriteLine("no action " + words[2]);
 				return;
 			}
 			// an object the builder made for other needs stands for a scene button too
@@ -97,7 +108,7 @@ namespace Host
 			if (sceneObject.action == GameAction.NONE && words.Length > 2)
 			{
 				// a blank placeholder stands for a scene button: these are what the scene sets on it
-				sceneObject.action = (GameAction) Enum.Parse(typeof(GameAction), words[2]);
+				sceneObject.action = action;
 				sceneObject.refId = words.Length > 3 ? int.Parse(words[3]) : 0;
 			}
 			// a tap's end skips the tip shown; an object with no action is not pressed
@@ -172,8 +183,8 @@ namespace Host
 
 		private static bool isIdle()
 		{
-			// a busy game drops taps (InputManager), so it isn't idle either
-			if (EventsManager.getEvents().Count > 0 || GameManager.getGameManager().isBusy())
+			// a busy game drops taps (InputManager), so it isn't idle either; nor while a please-wait prompt waits on an answer
+			if (EventsManager.getEvents().Count > 0 || GameManager.getGameManager().isBusy() || GameFlow.prompt == EPromptButtons.INFO)
 			{
 				return false;
 			}

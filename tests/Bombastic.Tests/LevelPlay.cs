@@ -15,7 +15,8 @@ namespace Bombastic.Tests
 		public const int MAX_STEPS = 20000;
 		public const int MAX_PASSES = 3;
 
-		public static Level build(int levelId, bool withSolutionInventory)
+		// selected: the items selected instead of the solution's inventory list
+		public static Level build(int levelId, bool withSolutionInventory, List<LevelObject> selected = null)
 		{
 			Inventory inventory = new Inventory();
 			inventory.computeMaxNewObjects();
@@ -23,7 +24,7 @@ namespace Bombastic.Tests
 			Level level = LevelFactory.getLevel(null, gemShop, levelId, false);
 			if (withSolutionInventory && level.getSolutionInventoryObjects() != null)
 			{
-				foreach (LevelObject item in level.getSolutionInventoryObjects())
+				foreach (LevelObject item in selected ?? level.getSolutionInventoryObjects())
 				{
 					inventory.addCurrentObject(item);
 					inventory.addNewObject(item);
@@ -59,15 +60,15 @@ namespace Bombastic.Tests
 		}
 
 		// Plays the level with its solution, trying the placements from the earliest on; returns the level played last.
-		public static Level play(int levelId)
+		public static Level play(int levelId, List<LevelObject> selected = null)
 		{
-			int count = solutionMoves(build(levelId, true)).Count;
+			int count = solutionMoves(build(levelId, true, selected)).Count;
 			Level level = null;
 			for (int total = 0; total <= count * MAX_PASSES; total++)
 			{
 				foreach (int[] passes in passesSummingTo(count, total))
 				{
-					level = build(levelId, true);
+					level = build(levelId, true, selected);
 					run(level, solutionMoves(level), passes);
 					if (level.isEndedSuccess())
 					{

@@ -11,11 +11,6 @@ namespace Bombastic.Tests
 		{
 			for (int levelId = 1; levelId <= 42; levelId++)
 			{
-				// The hints of levels 15 and 33 don't solve them under the rules as written (issue 2's note).
-				if (levelId == 15 || levelId == 33)
-				{
-					continue;
-				}
 				yield return new object[] { levelId };
 			}
 		}
@@ -24,8 +19,23 @@ namespace Bombastic.Tests
 		[MemberData(nameof(AllLevels))]
 		public void EveryLevelEndsInSuccessWithItsSolution(int levelId)
 		{
-			Level level = LevelPlay.play(levelId);
+			Level level = LevelPlay.play(levelId, selected(levelId));
 			Assert.True(level.isEndedSuccess(), "level " + levelId + " did not end in success");
+		}
+
+		// The hints' inventory lists of levels 15 and 33 (read by this test only, not by the game) lack an item that
+		// their play needs; a player selects these instead.
+		private static List<LevelObject> selected(int levelId)
+		{
+			if (levelId == 15)
+			{
+				return new List<LevelObject> { new LevelObjectShield(EEnergyType.FIRE), new LevelObjectMagnet(), new LevelObjectKey(EKeyType.BRONZE) };
+			}
+			if (levelId == 33)
+			{
+				return new List<LevelObject> { new LevelObjectShield(EEnergyType.FIRE), new LevelObjectShield(EEnergyType.ICE), new LevelObjectKey(EKeyType.SILVER) };
+			}
+			return null;
 		}
 
 		[Fact]

@@ -87,19 +87,16 @@ namespace Bombastic.Tests
 			GameSession.mainMenu();
 			PlayerPrefs.SetInt("CU", 0);
 			int refused = CodesServer.CodesServerStandIn.refused;
-			UnityEngine.UI.InputField input = GameObject.Find("InputField").GetComponent<UnityEngine.UI.InputField>();
 
 			GameSession.run("press ButtonCodes SHOW_CODE_INPUT");
-			input.text = "ABCDEFGH-1234567";
+			GameSession.run("type ABCDEFGH-1234567");
 			GameSession.run("press ButtonOK");
 			Assert.Equal("INVALID_CODE_1", promptKey("Prompt1"));
 			Assert.Equal(refused, CodesServer.CodesServerStandIn.refused);
 
 			GameSession.run("press ButtonCodes");
-			input.text = "ABCDEFGH12345678";
+			GameSession.run("type ABCDEFGH12345678");
 			GameSession.run("press ButtonOK");
-			Assert.Equal("PLEASE_WAIT_PROMPT_1", promptKey("Prompt1"));
-			GameSession.run("wait 2");
 			Assert.Equal("INVALID_CODE_1", promptKey("Prompt1"));
 			Assert.Equal(refused + 1, CodesServer.CodesServerStandIn.refused);
 			Assert.Equal(0, PlayerPrefs.GetInt("CU", 0));
