@@ -70,7 +70,15 @@ namespace Host
 			}
 			else if ("wait".Equals(words[0]) && words.Length > 1)
 			{
-				PlayerLoopHost.RunSeconds(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+				float seconds;
+				if (float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+				{
+					PlayerLoopHost.RunSeconds(seconds);
+				}
+				else
+				{
+					Console.WriteLine("no number " + words[1]);
+				}
 			}
 			else if ("show".Equals(words[0]))
 			{
@@ -103,13 +111,19 @@ namespace Host
 				Console.WriteLine("no action " + words[2]);
 				return;
 			}
+			int refId = 0;
+			if (words.Length > 3 && !int.TryParse(words[3], out refId))
+			{
+				Console.WriteLine("no number " + words[3]);
+				return;
+			}
 			// an object the builder made for other needs stands for a scene button too
 			SceneObject sceneObject = pressed.GetComponent<SceneObject>() ?? pressed.AddComponent<SceneObject>();
 			if (sceneObject.action == GameAction.NONE && words.Length > 2)
 			{
 				// a blank placeholder stands for a scene button: these are what the scene sets on it
 				sceneObject.action = action;
-				sceneObject.refId = words.Length > 3 ? int.Parse(words[3]) : 0;
+				sceneObject.refId = refId;
 			}
 			// a tap's end skips the tip shown; an object with no action is not pressed
 			EventsManager.addEvent(new GameEvent(EEventType.SKIP));
