@@ -90,6 +90,50 @@ namespace Bombastic.Tests
 		}
 
 		[Fact]
+		public void IceSlowsTheBallUntilItIsRemoved()
+		{
+			LevelObjectIce ice = new LevelObjectIce();
+			Level level = row(5, null, null, ice);
+			steps(level, 60);
+			Assert.Same(ESpeedType.SLOW, level.getLevelObjectsBalls()[0].getSpeedType());
+
+			ice = new LevelObjectIce();
+			level = row(5, null, null, ice);
+			level.removeObject(ice);
+			level.removeObjects();
+			steps(level, 60);
+			Assert.Same(ESpeedType.NORMAL, level.getLevelObjectsBalls()[0].getSpeedType());
+		}
+
+		[Fact]
+		public void TheDirectionSoundIsPlayedOnlyWhenABallTurns()
+		{
+			// two balls rolling apart on two rows, an enemy between them
+			Level level = new Level(1, ELevelSizes.NORMAL, 7, 2, 1, ESpeedType.NORMAL, new Toolbar(1, 1));
+			level.addEnd(new LevelObjectEnd(1), 3, 0, 0, EDirection.DOWN, ESpeedType.NORMAL);
+			level.addBall(new LevelObjectBall(3), 2, 0, 0, EDirection.LEFT, ESpeedType.NORMAL);
+			level.addBall(new LevelObjectBall(3), 4, 1, 0, EDirection.RIGHT, ESpeedType.NORMAL);
+			level.prepare(null, new List<string>());
+			level.setPaused(false);
+			int turns = 0;
+			level.LevelPlaySound += (levelObject, sound) => turns += sound == GameSound.LEVEL_CHANGE_DIRECTION ? 1 : 0;
+			steps(level, 20);
+			Assert.Equal(0, turns);
+		}
+
+		[Fact]
+		public void ToolbarItemsPastItsActiveItemsAreInactive()
+		{
+			Toolbar toolbar = new Toolbar(3, 2);
+			toolbar.addItem(new LevelObjectBlock());
+			toolbar.addItem(new LevelObjectBlock(), false);
+			toolbar.addItem(new LevelObjectBlock());
+			Assert.True(toolbar.getItems()[0].isActive());
+			Assert.False(toolbar.getItems()[1].isActive());
+			Assert.False(toolbar.getItems()[2].isActive());
+		}
+
+		[Fact]
 		public void PlacingNothingOnLevel1KeepsTheBallBouncingUntilTheArrowIsPlaced()
 		{
 			Level level = LevelFactory.getLevel(new Inventory(), new List<string>(), 1, false);

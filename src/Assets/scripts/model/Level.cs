@@ -265,7 +265,7 @@ namespace model
                 levelObjects.Remove(levelObject);
                 levelObject.removed();
                 // distance objects
-                if (levelObject.getType() == ELevelObjectType.STAR || levelObject.getType() == ELevelObjectType.COIN)
+                if (levelObject.getType() == ELevelObjectType.STAR || levelObject.getType() == ELevelObjectType.COIN || levelObject.getType() == ELevelObjectType.ICE)
                 {
                     levelObjectsForDistance.Remove(levelObject);
                     if (levelObject.getType() == ELevelObjectType.COIN && coin == (LevelObjectCoin)levelObject)

@@ -29,7 +29,10 @@ namespace model
 			levelObject.setX(-1);
 			levelObject.setY(-1);
 			levelObject.setActive(this.items.Count <= this.maxActiveItems);
-			levelObject.setActive(active);
+			if (!active)
+			{
+				levelObject.setActive(false);
+			}
 		}
 		public LevelObject getLastObject()
 		{

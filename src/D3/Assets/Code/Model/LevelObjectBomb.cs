@@ -40,7 +40,7 @@ namespace model {
 			if (level != null) {
 				if (lifeCycles == -1) {
 					ELevelSizes sizes = level.getLevelSizes();
-					maxLifeCycles = sizes.getCellSize() * sizes.getSpeedNormal() * 3;
+					maxLifeCycles = sizes.getCellSize() / sizes.getSpeedNormal() * 3;
 					lifeCycles = maxLifeCycles;
 				}
 				lifeCycles--;

@@ -14,7 +14,7 @@ namespace model
             OUT_SIDE_OBJECTS.Add(new LevelObjectBlock());
         }
 
-        private EDirection ballDirection = EDirection.UNDEFINED;
+        private readonly IDictionary<LevelObjectBall, EDirection> ballDirections = new Dictionary<LevelObjectBall, EDirection>();
 
 
 
@@ -38,9 +38,9 @@ namespace model
                 LevelObjectBall ball = getLevel().getLevelObjectsBalls()[i];
                 if (ball.getDirection() != EDirection.UNDEFINED && ball.getSpeedType() != ESpeedType.UNDEFINED)
                 {
-                    if (ballDirection == EDirection.UNDEFINED)
+                    if (!ballDirections.ContainsKey(ball))
                     {
-                        ballDirection = ball.getDirection();
+                        ballDirections[ball] = ball.getDirection();
                     }
 
                     bool inside = ball.isInside();
@@ -90,10 +90,10 @@ namespace model
                         }
                     }
 
-                    if (ball.getDirection() != ballDirection)
+                    if (ball.getDirection() != ballDirections[ball])
                     {
                         getLevel().fireLevelPlaySound(ball, GameSound.LEVEL_CHANGE_DIRECTION);
-                        ballDirection = ball.getDirection();
+                        ballDirections[ball] = ball.getDirection();
                     }
                 }
             }
