@@ -154,6 +154,7 @@ namespace scene
 						if ("ToHide".Equals (child.name)) {
 							child.gameObject.SetActive (false);
 							child.parent = null;
+							i--;
 						} else if ("RefillEffect(Clone)".Equals (child.name)) {
 							child.gameObject.SetActive (true);
 						}
@@ -274,6 +275,7 @@ namespace scene
 						slm.activateSpot (this.transform, (LevelObjectSpot)levelObject);
 						updateEffect (transform, "SpotEnabledEffect", true, true);
 					}
+					active = act;
 				}
 			}
 

@@ -26,14 +26,23 @@ namespace Bombastic.Tests
 			GameSession.run("press ObjectsTutorial MENU_LEVELS 1");
 			GameSession.run("press ButtonInventory MENU_INVENTORY_LEVELS 1");
 			Assert.Equal("InventoryMenu", GameSession.scene());
+			// the tip's lines stand one below the other, on both its sides
+			Transform tip = GameObject.Find("Tip1").transform;
+			for (int side = 0; side < 2; side++)
+			{
+				Transform title = tip.GetChild(side);
+				Assert.True(tip.GetChild(2 + side).position.z < title.position.z - title.GetComponent<MeshRenderer>().bounds.size.z);
+			}
 			GameSession.run("press PlaceLevelObjectKB");
-			GameSession.run("press Slot(1)");
-			Assert.Equal("KB", LevelObjectsInfos.getItemId(GameObject.Find("MainObject").GetComponent<SceneInventoryManager>().getInventory().getNewObjects()[0], false));
+			GameSession.run("press Slot(2)");
+			Assert.Equal("KB", LevelObjectsInfos.getItemId(GameObject.Find("MainObject").GetComponent<SceneInventoryManager>().getInventory().getNewObjects()[1], false));
 			// the item's move keeps the game busy a second: the back key waits for it
 			GameSession.run("wait 1");
 			GameSession.run("back");
 			Assert.Equal("LevelsMenu", GameSession.scene());
-			Assert.Equal("KB,", PlayerPrefs.GetString("IS", null));
+			// each of the 3 slots keeps its place, and the levels menu loads it there
+			Assert.Equal(",KB,", PlayerPrefs.GetString("IS", null));
+			Assert.Equal("KB", LevelObjectsInfos.getItemId(GameFlow.inventory.getNewObjects()[1], false));
 			Assert.Equal(1, PlayerPrefs.GetInt("IU", 0));
 			backToTheMainMenuWithFreshProgress();
 		}

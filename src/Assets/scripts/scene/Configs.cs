@@ -117,6 +117,7 @@ namespace scene
                     Configs.saveInt(Configs.LEVELS_HINTS_NAME + levelId + "_3", 0);
                 }
             }
+            computeLevelsFinishedCount();
 
             Configs.saveInt(Configs.TOTAL_COINS_NAME, 0);
             Configs.saveInt(Configs.ALREADY_RATED_NAME, 0);
@@ -446,15 +447,17 @@ namespace scene
             items = loadString(ITEMS_SELECTED_NAME, null);
             if (items != null && items.Length > 0)
             {
+                int slotId = 0;
                 foreach (String itemId in items.Split(",".ToCharArray()))
                 {
+                    slotId++;
                     if (itemId != null && itemId.Length > 0)
                     {
-                        inventory.addNewObject(model.LevelObjectsInfos.getLevelObject(itemId));
+                        inventory.addNewObject(model.LevelObjectsInfos.getLevelObject(itemId), slotId);
                     }
                     else
                     {
-                        inventory.addNewObject(null);
+                        inventory.addNewObject(null, slotId);
                     }
                 }
             }
@@ -484,13 +487,15 @@ namespace scene
             for (int i = 0; i < levelObjects.Count; i++)
             {
                 model.LevelObject levelObject = levelObjects[i];
+                // every slot keeps its place, empty or not
+                string items = i > 0 ? loadString(ITEMS_SELECTED_NAME, String.Empty) + "," : String.Empty;
                 if (levelObject != null)
                 {
-                    setStringElement(ITEMS_SELECTED_NAME, model.LevelObjectsInfos.getItemId(levelObject, false));
+                    saveString(ITEMS_SELECTED_NAME, items + model.LevelObjectsInfos.getItemId(levelObject, false));
                 }
                 else
                 {
-                    setStringElement(ITEMS_SELECTED_NAME, String.Empty);
+                    saveString(ITEMS_SELECTED_NAME, items);
                 }
             }
         }

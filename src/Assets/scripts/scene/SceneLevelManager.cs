@@ -485,7 +485,7 @@ namespace scene {
                 if (hintsViewed < hintsCount) {
                     Transform hintsPanel = GameObject.Find("HintsInfo").transform;
                     Vector3 posTag = hintsPanel.position + new Vector3(0f, 1.0f, -0.5f);
-                    int gems = Inventory.GET_HINTS_GEMS[theme - 1].getGems();
+                    int gems = Inventory.GET_HINTS_GEMS[theme2 - 1].getGems();
                     Transform tagHints = SceneUtils.addGemTag(posTag, hintsPanel, GameFlow.UNTAGGED, GameFlow.TOOLBAR_LAYER, gems);
                     tagHints.name = "HintsGems";
                 }
@@ -856,7 +856,7 @@ namespace scene {
                         if (!objToolbar.isActive()) {
                             // show tag of Gem for the Extra Toolbar Item
                             pos += new Vector3(0, 1.0f, -0.5f);
-                            SceneUtils.addGemTag(pos, objBox.parent, GameFlow.EXTRA_TOOLBAR_ITEM_TAG, GameFlow.TOOLBAR_LAYER, Inventory.GET_TOOLBAR_ITEM_GEMS[theme - 1].getGems());
+                            SceneUtils.addGemTag(pos, objBox.parent, GameFlow.EXTRA_TOOLBAR_ITEM_TAG, GameFlow.TOOLBAR_LAYER, Inventory.GET_TOOLBAR_ITEM_GEMS[theme2 - 1].getGems());
                         }
                         xInitialPos += 1.3f;
                     }

@@ -115,7 +115,7 @@ namespace scene
 
             if (side > 1)
             {
-                sumRelHeight = 0;
+                sumRelHeight -= relHeight;
             }
 
             Vector3 scale = this.gameObject.transform.lossyScale;
@@ -188,7 +188,7 @@ namespace scene
 
             labelObj.transform.parent = this.gameObject.transform;
 
-            if (side == 1 && info == null)
+            if (info == null)
             {
                 sumRelHeight += relHeight;
             }
@@ -254,7 +254,7 @@ namespace scene
 
         private float getBestCharSize(string text, string type, int lineIndex)
         {
-            TextMesh textMesh = findTextMesh(lineIndex);
+            TextMesh textMesh = findTextMesh(lineIndex * sidesCount);
             if (textMesh == null)
             {
                 return 0;
@@ -330,7 +330,7 @@ namespace scene
 
                 if (textMesh != null)
                 {
-                    string line = textsValues.getLines()[i % lineCount];
+                    string line = textsValues.getLines()[i / sidesCount];
                     string lineType = line.Substring(0, 1);
                     if ("T".Equals(lineType) && titleSize > 0)
                     {
