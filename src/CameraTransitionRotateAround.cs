@@ -7,6 +7,7 @@ namespace scene {
         public bool autoCenter;
 
         protected override void StartAnimation() {
+            currentPosition = transform.position;
             ComputeAnimation();
         }
 
@@ -15,7 +16,7 @@ namespace scene {
         }
 
         private void ComputeAnimation() {
-            float dist = Utils.getDist(currentPosition.x, currentPosition.y, currentPosition.z);
+            float dist = Utils.getDist(currentPosition.x, currentPosition.y, 0);
 
             float iAnim = animationStep;
             float uAnim = iAnim / MAX_STEP;

@@ -22,7 +22,7 @@ namespace scene {
 
             float distCurrent = Utils.getDist(endPosition.x - transform.position.x, endPosition.y - transform.position.y, endPosition.z - transform.position.z);
             if (distCurrent > MIN_DISTANCE) {
-                float calc = dist / distCurrent;
+                float calc = dist / maxDistance;
 
                 float newX = endPosition.x - (endPosition.x - startPosition.x) * calc;
                 float newY = endPosition.y - (endPosition.y - startPosition.y) * calc;

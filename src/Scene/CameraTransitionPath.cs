@@ -103,13 +103,13 @@ namespace scene
             }
             else
             {
-                this.currentPosition.x = this.endPosition.x;
-                this.currentPosition.y = this.endPosition.y;
-                this.currentPosition.z = this.endPosition.z;
+                this.currentPosition.x = this.positions[index].x;
+                this.currentPosition.y = this.positions[index].y;
+                this.currentPosition.z = this.positions[index].z;
 
-                this.currentRotation.x = this.endRotation.x;
-                this.currentRotation.y = this.endRotation.y;
-                this.currentRotation.z = this.endRotation.z;
+                this.currentRotation.x = this.rotations[index].x;
+                this.currentRotation.y = this.rotations[index].y;
+                this.currentRotation.z = this.rotations[index].z;
             }
 
 

@@ -41,6 +41,55 @@ namespace Bombastic.Tests
 			Assert.Equal(GameAction.NEXT_LEVEL, GameObject.Find("ButtonBack").GetComponent<SceneObject>().action);
 		}
 
+		// the zoom that LevelEndManager puts on the camera when a level ends unsuccessfully
+		private static CameraTransitionZoom failedLevelZoom()
+		{
+			foreach (CameraTransitionZoom zoom in Object.FindObjectsOfType(typeof(CameraTransitionZoom)))
+			{
+				if (zoom.gameObject.name == "DynamicCamera")
+				{
+					return zoom;
+				}
+			}
+			return null;
+		}
+
+		[Fact]
+		public void AFailedLevelsCameraSlowsDownAsItNearsTheLostBall()
+		{
+			GameSession.mainMenu();
+			GameSession.run("press ButtonReset2 RESET2");
+			GameSession.run("press ButtonPlay");
+			GameSession.run("press ObjectsFire");
+			GameSession.run("press ButtonOK");
+			GameSession.run("press ObjectsFire");
+			GameSession.run("press Level7Button");
+			// nothing placed: the ball runs out of energy in the fire
+			GameSession.run("press ButtonPlay LEVEL_PLAY");
+			CameraTransitionZoom zoom = null;
+			for (int frame = 0; frame < 3000 && zoom == null; frame++)
+			{
+				PlayerLoopHost.RunFrames(1);
+				zoom = failedLevelZoom();
+			}
+			Assert.True(GameFlow.level.isEndedUnsuccess());
+			// it starts on its first frame
+			PlayerLoopHost.RunFrames(1);
+			Assert.True(zoom.busy());
+			Transform camera = zoom.transform;
+			// it slows down as it nears its end: each frame it moves no farther than the frame before, till it is put on its end
+			float distance = Utils.getDist(camera.position.x - zoom.endPosition.x, camera.position.y - zoom.endPosition.y, camera.position.z - zoom.endPosition.z);
+			float lastStep = float.MaxValue;
+			for (PlayerLoopHost.RunFrames(1); zoom.busy(); PlayerLoopHost.RunFrames(1))
+			{
+				float now = Utils.getDist(camera.position.x - zoom.endPosition.x, camera.position.y - zoom.endPosition.y, camera.position.z - zoom.endPosition.z);
+				Assert.True(now == 0 || distance - now <= lastStep + 0.0001f, "a step of " + (distance - now) + " after one of " + lastStep);
+				lastStep = distance - now;
+				distance = now;
+			}
+			Assert.Equal(0, distance);
+		}
+
 		[Fact]
 		public void AfterARetryTheReloadedLevelsBackButtonAsksToExitAtOnce()
 		{

@@ -59,7 +59,7 @@ namespace scene
             animator.animationDelta = 10;
             animator.animationRatio = 0.035f;
             animator.scaleAxis1 = SceneAxis.X;
-            animator.scaleAxis1 = SceneAxis.Y;
+            animator.scaleAxis2 = SceneAxis.Y;
 
             updateHalo(GameObject.Find("MainCamera").transform);
             awaked = true;
@@ -101,6 +101,9 @@ namespace scene
 
         void updateHalo(Transform mainCamera)
         {
+            if (haloObj == null)
+                return;
+
             if (gameObject.layer == GameFlow.TOOLBAR_LAYER || gameObject.layer == GameFlow.TOOLBAR2_LAYER)
             {
                 Vector3 newPos = new Vector3(transform.position.x, transform.position.y - 1, transform.position.z);

@@ -17,7 +17,7 @@ namespace scene
 
             //---
 
-            float posAxis = startPosition.z;
+            float posAxis = axis == SceneAxis.X ? startPosition.x : axis == SceneAxis.Y ? startPosition.y : startPosition.z;
 
             float sclX = startScale.x;
             float sclY = startScale.y;

@@ -59,6 +59,7 @@ namespace scene
         {
             ((ObjectAnimatorMove)newObjectAnimator).moveAxis1 = moveAxis1;
             ((ObjectAnimatorMove)newObjectAnimator).moveAxis2 = moveAxis2;
+            ((ObjectAnimatorMove)newObjectAnimator).invertAxis = invertAxis;
         }
     }
 }

@@ -23,15 +23,15 @@ namespace scene
 
             if (rotateAxis == SceneAxis.X)
             {
-                newRot = Quaternion.RotateTowards(newRot, Quaternion.AngleAxis(angle, Vector3.right), 180);
+                newRot = Quaternion.AngleAxis(angle, Vector3.right) * newRot;
             }
             else if (rotateAxis == SceneAxis.Y)
             {
-                newRot = Quaternion.RotateTowards(newRot, Quaternion.AngleAxis(angle, Vector3.up), 180);
+                newRot = Quaternion.AngleAxis(angle, Vector3.up) * newRot;
             }
             else if (rotateAxis == SceneAxis.Z)
             {
-                newRot = Quaternion.RotateTowards(newRot, Quaternion.AngleAxis(angle, Vector3.forward), 180);
+                newRot = Quaternion.AngleAxis(angle, Vector3.forward) * newRot;
             }
 
             transform.localRotation = newRot;

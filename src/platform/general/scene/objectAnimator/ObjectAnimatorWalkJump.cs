@@ -32,7 +32,7 @@ namespace scene
             float step = animationStep;
 
             float posAxis = startPosition.y;
-            float posPerp = startPosition.z;
+            float posPerp = startPosition.x;
 
             float sclPerp = startScale.y;
             float sclAxis = startScale.z;
