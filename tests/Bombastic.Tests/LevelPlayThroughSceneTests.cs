@@ -76,13 +76,14 @@ namespace Bombastic.Tests
 			// it starts on its first frame
 			PlayerLoopHost.RunFrames(1);
 			Assert.True(zoom.busy());
-			Transform camera = zoom.transform;
+			Vector3 end = zoom.endPosition;
+			System.Func<float> distanceToEnd = () => Utils.getDist(zoom.transform.position.x - end.x, zoom.transform.position.y - end.y, zoom.transform.position.z - end.z);
 			// it slows down as it nears its end: each frame it moves no farther than the frame before, till it is put on its end
-			float distance = Utils.getDist(camera.position.x - zoom.endPosition.x, camera.position.y - zoom.endPosition.y, camera.position.z - zoom.endPosition.z);
+			float distance = distanceToEnd();
 			float lastStep = float.MaxValue;
 			for (PlayerLoopHost.RunFrames(1); zoom.busy(); PlayerLoopHost.RunFrames(1))
 			{
-				float now = Utils.getDist(camera.position.x - zoom.endPosition.x, camera.position.y - zoom.endPosition.y, camera.position.z - zoom.endPosition.z);
+				float now = distanceToEnd();
 				Assert.True(now == 0 || distance - now <= lastStep + 0.0001f, "a step of " + (distance - now) + " after one of " + lastStep);
 				lastStep = distance - now;
 				distance = now;
