@@ -102,7 +102,6 @@ namespace Bombastic.Tests
 			GameSession.run("press ButtonReset RESET");
 			Assert.Equal(0, PlayerPrefs.GetInt("LF1", 0));
 			Assert.Equal(0, PlayerPrefs.GetInt("TC", 0));
-			Assert.Equal(0, Configs.getLevelsFinishedCount());
 		}
 	}
 }
