@@ -10,7 +10,7 @@ namespace Bombastic.Tests
 	{
 		// RESET2 and the fire world bought with its gem in the packs menu, as a player does; the fire levels 7-13
 		// finished and the gems earned there are set through Configs (too long to play through the host); the fire levels' menu
-		private static void toFireLevels(int gems)
+		internal static void toFireLevels(int gems)
 		{
 			GameSession.mainMenu();
 			GameSession.run("press ButtonReset2 RESET2");

@@ -57,12 +57,7 @@ namespace Bombastic.Tests
 		[Fact]
 		public void AFailedLevelsCameraSlowsDownAsItNearsTheLostBall()
 		{
-			GameSession.mainMenu();
-			GameSession.run("press ButtonReset2 RESET2");
-			GameSession.run("press ButtonPlay");
-			GameSession.run("press ObjectsFire");
-			GameSession.run("press ButtonOK");
-			GameSession.run("press ObjectsFire");
+			GemsInLevelTests.toFireLevels(0);
 			GameSession.run("press Level7Button");
 			// nothing placed: the ball runs out of energy in the fire
 			GameSession.run("press ButtonPlay LEVEL_PLAY");
