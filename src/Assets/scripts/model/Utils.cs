@@ -27,9 +27,9 @@ namespace model
 		}
 		public static double getDist(double x1, double y1, double x2, double y2)
 		{
-			double num = x2 - x1;
-			double num2 = y2 - y1;
-			return Math.Sqrt(num * num + num2 * num2);
+			double dx = x2 - x1;
+			double dy = y2 - y1;
+			return Math.Sqrt(dx * dx + dy * dy);
 		}
 	}
 }
