@@ -15,19 +15,19 @@ namespace model
             Toolbar toolbar = getLevel().getToolbar();
             if (toolbar != null)
             {
-                List<LevelObject> values3 = toolbar.getItems();
-                for (int i = 0; i < values3.Count; i++)
+                List<LevelObject> toolbarItems = toolbar.getItems();
+                for (int i = 0; i < toolbarItems.Count; i++)
                 {
-                    LevelObject levelObject = values3[i];
+                    LevelObject levelObject = toolbarItems[i];
                     levelObject.update(input);
                 }
             }
 
-            List<LevelObject> values = getLevel().getLevelObjects();
-            for (int i2 = 0; i2 < values.Count; i2++)
+            List<LevelObject> levelObjects = getLevel().getLevelObjects();
+            for (int i = 0; i < levelObjects.Count; i++)
             {
-                LevelObject levelObject2 = values[i2];
-                levelObject2.update(input);
+                LevelObject levelObject = levelObjects[i];
+                levelObject.update(input);
             }
         }
 
