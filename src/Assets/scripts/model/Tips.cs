@@ -15,10 +15,10 @@ namespace model
 			{
 				for (int j = 0; j < this.tips.Count; j++)
 				{
-					Tip tip2 = this.tips[j];
-					if (tip2.isVisible() && tip2.isTurnInvisible())
+					Tip tip = this.tips[j];
+					if (tip.isVisible() && tip.isTurnInvisible())
 					{
-						tip2.setVisible(false);
+						tip.setVisible(false);
 					}
 				}
 			}
