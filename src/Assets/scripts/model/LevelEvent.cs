@@ -37,8 +37,8 @@ namespace model
             {
                 if (other is LevelEvent)
                 {
-                    LevelEvent s = (LevelEvent)other;
-                    return s.getSource() == getSource();
+                    LevelEvent levelEvent = (LevelEvent)other;
+                    return levelEvent.getSource() == getSource();
                 }
                 else if (getType() == EEventType.SKIP)
                 {
