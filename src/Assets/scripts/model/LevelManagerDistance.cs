@@ -20,11 +20,11 @@ namespace model
 
         public sealed override void update(InputData input)
         {
-            List<LevelObjectBall> values = getLevel().getLevelObjectsBalls();
+            List<LevelObjectBall> balls = getLevel().getLevelObjectsBalls();
 
-            for (int b = 0; b < values.Count; b++)
+            for (int b = 0; b < balls.Count; b++)
             {
-                LevelObject ball = values[b];
+                LevelObject ball = balls[b];
 
                 if (ball.isInMiddle() || ball.isInside())
                 {
@@ -52,14 +52,14 @@ namespace model
                         loaded = true;
                     }
 
-                    List<LevelObject> values2 = getLevel().getLevelObjectsForDistance();
+                    List<LevelObject> distanceObjects = getLevel().getLevelObjectsForDistance();
 
-                    if (values2 != null && values2.Count > 0 && values2 != null)
+                    if (distanceObjects != null && distanceObjects.Count > 0 && distanceObjects != null)
                     {
-                        for (int i = 0; i < values2.Count; i++)
+                        for (int i = 0; i < distanceObjects.Count; i++)
                         {
 
-                            LevelObject levelObject = values2[i];
+                            LevelObject levelObject = distanceObjects[i];
                             float deltaX = levelObject.getX() - ball.getX();
                             float deltaY = levelObject.getY() - ball.getY();
 
@@ -75,8 +75,8 @@ namespace model
 
                                 bool near = dist <= ELevelSizes.ROOF_NEAR;
 
-                                bool get = nearObjects[levelObject];
-                                if (near != get)
+                                bool wasNear = nearObjects[levelObject];
+                                if (near != wasNear)
                                 {
                                     getLevel().computeBallRoof((LevelObjectBall)ball, (LevelObjectRoof)levelObject, near);
                                     nearObjects[levelObject] = near;
@@ -96,8 +96,8 @@ namespace model
                                     {
                                         bool near = dist <= ELevelSizes.MAGNET_NEAR;
 
-                                        bool get = nearObjects[levelObject];
-                                        if (near != get)
+                                        bool wasNear = nearObjects[levelObject];
+                                        if (near != wasNear)
                                         {
                                             if (dist > 0)
                                             {
