@@ -48,8 +48,7 @@ namespace model
 			}
 			for (int i = 0; i < LevelObjectsInfos.levelObjectsItemIds.Count; i++)
 			{
-				string text = LevelObjectsInfos.levelObjectsItemIds[i];
-				if (text.Equals(itemId))
+				if (LevelObjectsInfos.levelObjectsItemIds[i].Equals(itemId))
 				{
 					return LevelObjectsInfos.levelObjectsItemValues[i];
 				}
@@ -75,8 +74,7 @@ namespace model
 			}
 			for (int i = 0; i < LevelObjectsInfos.levelObjectsItemIds.Count; i++)
 			{
-				LevelObject levelObject2 = LevelObjectsInfos.levelObjectsItemValues[i];
-				if (levelObject2.equalsItemType(levelObject))
+				if (LevelObjectsInfos.levelObjectsItemValues[i].equalsItemType(levelObject))
 				{
 					return LevelObjectsInfos.levelObjectsItemIds[i];
 				}
@@ -87,8 +85,7 @@ namespace model
 		{
 			for (int i = 0; i < LevelObjectsInfos.levelObjectsItemIds.Count; i++)
 			{
-				LevelObject levelObject2 = LevelObjectsInfos.levelObjectsItemValues[i];
-				if (levelObject2.equalsItemType(levelObject))
+				if (LevelObjectsInfos.levelObjectsItemValues[i].equalsItemType(levelObject))
 				{
 					return LevelObjectsInfos.levelObjectsTextKeys[i];
 				}
