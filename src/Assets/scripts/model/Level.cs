@@ -359,10 +359,10 @@ namespace model
             }
         }
 
-        public void addManager(LevelManager levelObject)
+        public void addManager(LevelManager levelManager)
         {
-            levelManagers.Add(levelObject);
-            levelObject.setLevel(this);
+            levelManagers.Add(levelManager);
+            levelManager.setLevel(this);
         }
 
         public void update(InputData input, bool inTransition)
@@ -492,7 +492,7 @@ namespace model
             List<LevelObject> cellLevelObjectsComplete = getCellLevelObjects(col, row);
             if (cellLevelObjectsComplete != null)
             {
-                List<LevelObject> cellLevelObjects = new List<LevelObject>(cellLevelObjectsComplete.Count);
+                List<LevelObject> floorLevelObjects = new List<LevelObject>(cellLevelObjectsComplete.Count);
                 for (int i = 0; i < cellLevelObjectsComplete.Count; i++)
                 {
                     LevelObject levelObject = cellLevelObjectsComplete[i];
@@ -500,11 +500,11 @@ namespace model
                     {
                         if (!excludeCollidables || !levelObject.canCollide())
                         {
-                            cellLevelObjects.Add(levelObject);
+                            floorLevelObjects.Add(levelObject);
                         }
                     }
                 }
-                return cellLevelObjects;
+                return floorLevelObjects;
             }
             return null;
         }
@@ -641,13 +641,13 @@ namespace model
             {
                 return false;
             }
-            List<LevelObject> l = getCellLevelObjects(col, row);
-            if (l != null)
+            List<LevelObject> cellObjects = getCellLevelObjects(col, row);
+            if (cellObjects != null)
             {
-                for (int i = 0; i < l.Count; i++)
+                for (int i = 0; i < cellObjects.Count; i++)
                 {
-                    LevelObject o = l[i];
-                    if (o.canCollide())
+                    LevelObject cellObject = cellObjects[i];
+                    if (cellObject.canCollide())
                     {
                         return false;
                     }
@@ -823,18 +823,18 @@ namespace model
             // apply inventory to level
             gameInventory.apply(this);
             // apply level selection objects to level
-            Inventory inventory1 = new Inventory();
+            Inventory levelInventory = new Inventory();
             for (int i = 0; i < gameInventory.getNewObjects().Count; i++)
             {
                 LevelObject levelObject = gameInventory.getNewObjects()[i];
                 if (levelObject != null)
                 {
-                    LevelObject o1 = gameInventory.getNewObjects()[i];
-                    inventory1.addCurrentObject(o1);
-                    o1.applyLevelInventoryOnLoad(this);
+                    LevelObject newObject = gameInventory.getNewObjects()[i];
+                    levelInventory.addCurrentObject(newObject);
+                    newObject.applyLevelInventoryOnLoad(this);
                 }
             }
-            this.inventory = inventory1;
+            this.inventory = levelInventory;
             if (gemShop != null && gemShop.Contains(Inventory.GET_TOOLBAR_ITEM_NAME + levelId))
             {
                 enableAllToolbarItems();
@@ -934,7 +934,7 @@ namespace model
             return objects;
         }
 
-        private void addRange(List<LevelObject> levelObjects, int col, int row)
+        private void addRange(List<LevelObject> objects, int col, int row)
         {
             if (col < 0 || col >= cols)
             {
@@ -945,10 +945,10 @@ namespace model
                 return;
             }
             int cellId = row * cols + col;
-            List<LevelObject> cellLevelObject = cellLevelObjects[cellId];
-            if (cellLevelObject != null)
+            List<LevelObject> cellObjects = cellLevelObjects[cellId];
+            if (cellObjects != null)
             {
-                levelObjects.AddRange(cellLevelObjects[cellId]);
+                objects.AddRange(cellLevelObjects[cellId]);
             }
         }
 
