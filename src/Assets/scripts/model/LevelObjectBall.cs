@@ -55,9 +55,9 @@ namespace model {
 
 						if (arroundObjects != null) {
 							for (int i = 0; i < arroundObjects.Count; i++) {
-								LevelObject object_object = arroundObjects[i];
-								if (object_object != null && object_object.getType() == ELevelObjectType.ENEMY) {
-									LevelObjectEnd end = (LevelObjectEnd) object_object;
+								LevelObject arroundObject = arroundObjects[i];
+								if (arroundObject != null && arroundObject.getType() == ELevelObjectType.ENEMY) {
+									LevelObjectEnd end = (LevelObjectEnd) arroundObject;
 									end.setEnergy(0);
 									level.removeObject(end);
 								}
