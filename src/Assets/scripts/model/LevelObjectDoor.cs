@@ -26,9 +26,9 @@ namespace model {
 				getLevel().getInventory().getCurrentObjects();
 				List<LevelObject> inventoryObjects = getLevel().getInventory().getCurrentObjects();
 				for (int a = 0; a < inventoryObjects.Count; a++) {
-					LevelObject object_object = inventoryObjects[a];
-					if (object_object.getType() == ELevelObjectType.KEY) {
-						LevelObjectKey key = (LevelObjectKey) object_object;
+					LevelObject inventoryObject = inventoryObjects[a];
+					if (inventoryObject.getType() == ELevelObjectType.KEY) {
+						LevelObjectKey key = (LevelObjectKey) inventoryObject;
 						if (key.getKeyType() == getKeyType() && key.isActive()) {
 							getLevel().fireLevelPlaySound(this, GameSound.LEVEL_DOOR);
 							key.setActive(false);
