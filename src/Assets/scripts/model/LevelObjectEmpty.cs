@@ -26,8 +26,8 @@ namespace model {
 				List<LevelObject> cellLevelObjects = getLevel().getCellLevelObjects(spot.getCol(), spot.getRow());
 
 				if (cellLevelObjects != null) {
-					foreach (LevelObject object_object in cellLevelObjects) {
-						if (object_object != spot) {
+					foreach (LevelObject cellLevelObject in cellLevelObjects) {
+						if (cellLevelObject != spot) {
 							return null;
 						}
 					}
