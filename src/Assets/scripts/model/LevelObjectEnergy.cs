@@ -43,9 +43,9 @@ namespace model {
 
 		private LevelObject shieldWasActivated(List<LevelObject> currentObjects, EEnergyType energyType) {
 			for (int a = 0; a < currentObjects.Count; a++) {
-				LevelObject object_object = currentObjects[a];
-				if (object_object.getType() == ELevelObjectType.SHIELD) {
-					LevelObjectShield shield = (LevelObjectShield) object_object;
+				LevelObject currentObject = currentObjects[a];
+				if (currentObject.getType() == ELevelObjectType.SHIELD) {
+					LevelObjectShield shield = (LevelObjectShield) currentObject;
 					if (shield.isActive() && energyType == shield.getEnergyType()) {
 						shield.setActive(false);
 						return shield;
