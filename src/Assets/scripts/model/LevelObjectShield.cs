@@ -63,9 +63,9 @@ namespace model
             {
                 return false;
             }
-            LevelObjectShield value = (LevelObjectShield)otherObject;
-            return value.getEnergyType() == getEnergyType()
-                    && value.getShieldLevel() == getShieldLevel();
+            LevelObjectShield otherShield = (LevelObjectShield)otherObject;
+            return otherShield.getEnergyType() == getEnergyType()
+                    && otherShield.getShieldLevel() == getShieldLevel();
         }
 
         public override sealed bool isPickable()

@@ -45,8 +45,8 @@ namespace model
             {
                 return false;
             }
-            LevelObjectSlot value = (LevelObjectSlot)otherObject;
-            return value.getSlotId() == this.getSlotId();
+            LevelObjectSlot otherSlot = (LevelObjectSlot)otherObject;
+            return otherSlot.getSlotId() == this.getSlotId();
         }
 
         public int getSlotId()

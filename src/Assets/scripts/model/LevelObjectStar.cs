@@ -40,8 +40,8 @@ namespace model
             {
                 return false;
             }
-            LevelObjectStar value = (LevelObjectStar)otherObject;
-            return value.getStarId() == getStarId();
+            LevelObjectStar otherStar = (LevelObjectStar)otherObject;
+            return otherStar.getStarId() == getStarId();
         }
 
         public void setStarId(int starId)
