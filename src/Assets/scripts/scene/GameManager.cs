@@ -16,7 +16,7 @@ namespace scene
 		private int busySteps = 0;
 		
 		private GameAction waitAction;
-		private int watActionSteps = 0;
+		private int waitActionSteps = 0;
 		
 		private int framesCount = 0;
 		private float framesTime = 0f;
@@ -76,10 +76,10 @@ namespace scene
 			{
 				busySteps--;
 			}
-			if (watActionSteps > 0)
+			if (waitActionSteps > 0)
 			{
-				watActionSteps--;
-				if ((watActionSteps == 0) && (waitAction != GameAction.NONE))
+				waitActionSteps--;
+				if ((waitActionSteps == 0) && (waitAction != GameAction.NONE))
 				{
 					PerformAction.performAction(waitAction, 0, GameSound.NONE);
 					waitAction = GameAction.NONE;
@@ -107,7 +107,7 @@ namespace scene
 		public void setWaitAction(GameAction action, int waitSteps)
 		{
 			waitAction = action;
-			watActionSteps = waitSteps;
+			waitActionSteps = waitSteps;
 		}
 		
 		void OnLevelWasLoaded(int level)
