@@ -302,31 +302,31 @@ namespace scene
 			{
 				return;
 			}
-			int evalue = 0;
+			int reasonId = 0;
 			if ("PurchasingUnavailable".Equals(reason))
 			{
-				evalue = 1;
+				reasonId = 1;
 			} else if ("ExistingPurchasePending".Equals(reason))
 			{
-				evalue = 2;
+				reasonId = 2;
 			} else if ("ProductUnavailable".Equals(reason))
 			{
-				evalue = 3;
+				reasonId = 3;
 			} else if ("SignatureInvalid".Equals(reason))
 			{
-				evalue = 4;
+				reasonId = 4;
 			} else if ("UserCancelled".Equals(reason))
 			{
-				evalue = 5;
+				reasonId = 5;
 			} else if ("PaymentDeclined".Equals(reason))
 			{
-				evalue = 6;
+				reasonId = 6;
 			} else if ("Unknown".Equals(reason))
 			{
-				evalue = 7;
+				reasonId = 7;
 			}
-			AnalyticsEvents.OnIAPFailed(evalue);
-			if (evalue > 0)
+			AnalyticsEvents.OnIAPFailed(reasonId);
+			if (reasonId > 0)
 			{
 				ScenePrompt.prepareAndShowPromptBad("IAPS_ERROR_1", "IAPS_ERROR_" + reason + "_2", GameAction.NONE, 0, 0);
 			}
