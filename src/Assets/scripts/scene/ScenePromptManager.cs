@@ -148,32 +148,32 @@ namespace scene
 		private static int checkMatch(int count, int[] values)
 		{
 			int sum = 0;
-			int cont = count + 1;
+			int nextCount = count + 1;
 
 			for (int i = 0; i < values.Length; i++) {
 				sum += values[i];
-				if (i == values.Length - 1 && cont >= sum) {
+				if (i == values.Length - 1 && nextCount >= sum) {
 					return 0;
 				}
-				if (sum == cont) {
+				if (sum == nextCount) {
 					return 0;
 				}
 			}
 
-			return cont;
+			return nextCount;
 		}
 
 		private static int computeNextIdMatch(int count, int[] values)
 		{
 			int sum = 0;
-			int cont = count + 1;
+			int nextCount = count + 1;
 
 			for (int i = 0; i < values.Length; i++) {
 				sum += values[i];
-				if (i == values.Length - 1 && cont >= sum) {
+				if (i == values.Length - 1 && nextCount >= sum) {
 					return sum - values[i];
 				}
-				if (sum >= cont) {
+				if (sum >= nextCount) {
 					return sum;
 				}
 			}
