@@ -37,9 +37,9 @@ namespace scene {
 		
 		
 		private void prepareGemTag(string name, int gems){
-			ObjectNewLabel text = GameObject.Find(name).GetComponent<ObjectNewLabel>();
-			if (text!=null){
-				text.setText("      "+gems);
+			ObjectNewLabel label = GameObject.Find(name).GetComponent<ObjectNewLabel>();
+			if (label!=null){
+				label.setText("      "+gems);
 			}
 		}
 
@@ -91,10 +91,10 @@ namespace scene {
 			
 			//add recharge animation
 			if(!onLoad) {
-				Transform transform = (Transform)Instantiate(this.focusAnimation, goOk.transform.position, Quaternion.identity);
-				transform.gameObject.layer = GameFlow.DYNAMIC_LAYER;
-				transform.parent = goOk.transform;
-				transform.gameObject.SetActive(true);
+				Transform effect = (Transform)Instantiate(this.focusAnimation, goOk.transform.position, Quaternion.identity);
+				effect.gameObject.layer = GameFlow.DYNAMIC_LAYER;
+				effect.parent = goOk.transform;
+				effect.gameObject.SetActive(true);
 				
 			}
 		}
