@@ -88,10 +88,10 @@ namespace scene
 			
 			Transform objectEnd = null;
 			
-			Ray cameraPosition = camera.ScreenPointToRay(new Vector2(x, y));
+			Ray ray = camera.ScreenPointToRay(new Vector2(x, y));
 			RaycastHit hit;
 			int mask = 1 << camera.gameObject.layer;
-			if(Physics.Raycast(cameraPosition, out hit, Mathf.Infinity, mask))
+			if(Physics.Raycast(ray, out hit, Mathf.Infinity, mask))
 			{
 				objectEnd =  hit.transform;
 			}
@@ -101,9 +101,7 @@ namespace scene
 				transform.localPosition = startLocalPos;
 			}
 
-			bool performed = perform(objectEnd != null ? objectEnd.GetComponent<SceneLevelObject>() : null, xFinalRatio, yFinalRatio);
-			
-			return performed;
+			return perform(objectEnd != null ? objectEnd.GetComponent<SceneLevelObject>() : null, xFinalRatio, yFinalRatio);
 		}
 
 		public bool hasMoved()
