@@ -57,9 +57,7 @@ namespace scene
             {
                 //---
 
-                float deltaSclY2 = value * deltaSclX;
-
-                sclX += deltaSclY2;
+                sclX += value * deltaSclX;
 
                 //---
 
