@@ -1486,8 +1486,8 @@ namespace scene {
                         objAnimatorScale.scaleAxis2 = SceneAxis.Y;
                         objAnimatorScale.scaleAxis3 = SceneAxis.Z;
                     }
-                    SceneLevelObject n = sceneObject.GetComponent<SceneLevelObject>();
-                    n.setLevelObject(levelObject);
+                    SceneLevelObject sceneLevelObject = sceneObject.GetComponent<SceneLevelObject>();
+                    sceneLevelObject.setLevelObject(levelObject);
                     sceneObject.localScale = scale;
                 } else {
                     Transform newBoxInventory = (Object.Instantiate(toolbar ? objectBoxToolbar : objectBoxInventory) as Transform);
@@ -1603,9 +1603,9 @@ namespace scene {
             child.localPosition = new Vector3(child.localPosition.x, zPos, child.localPosition.z);
             child.localScale = new Vector3(ARROW_ELEMENT_ACTIVE_SCALE, ARROW_ELEMENT_ACTIVE_SCALE, 1f);
             bool clockwise = levelObjectArrow.isClockwise();
-            EDirection nd = levelObjectArrow.getNextDirection();
+            EDirection nextDirection = levelObjectArrow.getNextDirection();
             Vector3 pos = parent.transform.position;
-            if (nd == EDirection.UP) {
+            if (nextDirection == EDirection.UP) {
                 child.transform.position = new Vector3(pos.x, pos.y + zPos, pos.z + delta);
                 Quaternion rotationChoosed = Quaternion.Euler(270, 180, 0);
                 if (onLoad) {
@@ -1613,7 +1613,7 @@ namespace scene {
                 } else {
                     child.GetComponent<ObjectAnimatorRotateOnce>().Reset(clockwise ? 4 : -4, rotationChoosed, true);
                 }
-            } else if (nd == EDirection.RIGHT) {
+            } else if (nextDirection == EDirection.RIGHT) {
                 child.transform.position = new Vector3(pos.x + delta, pos.y + zPos, pos.z);
                 Quaternion rotationChoosed = Quaternion.Euler(270, 270, 0);
                 if (onLoad) {
@@ -1621,7 +1621,7 @@ namespace scene {
                 } else {
                     child.GetComponent<ObjectAnimatorRotateOnce>().Reset(clockwise ? 4 : -4, rotationChoosed, true);
                 }
-            } else if (nd == EDirection.DOWN) {
+            } else if (nextDirection == EDirection.DOWN) {
                 child.transform.position = new Vector3(pos.x, pos.y + zPos, pos.z - delta);
                 Quaternion rotationChoosed = Quaternion.Euler(270, 0, 0);
                 if (onLoad) {
@@ -1629,7 +1629,7 @@ namespace scene {
                 } else {
                     child.GetComponent<ObjectAnimatorRotateOnce>().Reset(clockwise ? 4 : -4, rotationChoosed, true);
                 }
-            } else if (nd == EDirection.LEFT) {
+            } else if (nextDirection == EDirection.LEFT) {
                 child.transform.position = new Vector3(pos.x - delta, pos.y + zPos, pos.z);
                 Quaternion rotationChoosed = Quaternion.Euler(270, 90, 0);
                 if (onLoad) {
