@@ -115,52 +115,52 @@ namespace scene
 				float pSize = COIN_PARENT_REL_SIZE * SPOT_SIZE;
 				float x2 = x0 + SPOT_SIZE / 2 - pSize / 2;
 				float y2 = y0 + SPOT_SIZE / 2 - pSize / 2;
-				Transform button2 = Instantiate (coin == 1 ? coin1 : coin3);
+				Transform coinObj = Instantiate (coin == 1 ? coin1 : coin3);
 				Transform parent2 = new GameObject ().transform;
 				parent2.position = new Vector3 (x2, COIN_POS_Z, y2);
-				button2.name = "Gems" + levelId;
-				button2.parent = parent2.transform;
-				button2.localPosition = Vector3.zero;
-				button2.localScale = new Vector3 (pSize * COIN_SIZE, pSize * COIN_SIZE, pSize * COIN_SIZE);
+				coinObj.name = "Gems" + levelId;
+				coinObj.parent = parent2.transform;
+				coinObj.localPosition = Vector3.zero;
+				coinObj.localScale = new Vector3 (pSize * COIN_SIZE, pSize * COIN_SIZE, pSize * COIN_SIZE);
 				if (coin == 1) {
-					button2.GetComponent<MeshCollider> ().enabled = false;
+					coinObj.GetComponent<MeshCollider> ().enabled = false;
 					parent2.Rotate (new Vector3 (-10, 10, 0));
 				} else {
-					MeshCollider[] colliders = button2.GetComponentsInChildren<MeshCollider> ();
+					MeshCollider[] colliders = coinObj.GetComponentsInChildren<MeshCollider> ();
 					foreach (MeshCollider mc in colliders) {
 						mc.enabled = false;
 					}
 					parent2.Rotate (new Vector3 (45, 25, 0));
 				}
-				ObjectAnimatorRotate a = button2.gameObject.AddComponent<ObjectAnimatorRotate> ();
+				ObjectAnimatorRotate a = coinObj.gameObject.AddComponent<ObjectAnimatorRotate> ();
 				a.animationDelta = UnityEngine.Random.Range (0, 2) == 0 ? 5 : -5;
 				a.rotateAxis = SceneAxis.Y;
-				button2.parent = btn;
-				SceneUtils.setLayer (button2.gameObject, layer);
+				coinObj.parent = btn;
+				SceneUtils.setLayer (coinObj.gameObject, layer);
 			}
 			if (invObj != null) {
-				Transform button2 = instantiateSceneObjectCommun (invObj);
+				Transform inventoryObj = instantiateSceneObjectCommun (invObj);
 				float pSize = SPOT_SIZE * INVENTORY_OBJECT_PARENT_REL_SIZE;
 				float x2 = x0 - SPOT_SIZE / 2 + pSize / 2;
 				float y2 = y0 + SPOT_SIZE / 2 - pSize / 2;
 				Transform parent2 = new GameObject ().transform;
 				parent2.position = new Vector3 (x2, INVENTORY_OBJECT_POS_Z, y2);
-				button2.name = "InventoryObject" + levelId;
-				button2.parent = parent2.transform;
-				button2.localPosition = Vector3.zero;
-				button2.localScale = new Vector3 (pSize * INVENTORY_OBJECT_SIZE, pSize * INVENTORY_OBJECT_SIZE, pSize * INVENTORY_OBJECT_SIZE);
-				MeshCollider collider = button2.GetComponent<MeshCollider> ();
+				inventoryObj.name = "InventoryObject" + levelId;
+				inventoryObj.parent = parent2.transform;
+				inventoryObj.localPosition = Vector3.zero;
+				inventoryObj.localScale = new Vector3 (pSize * INVENTORY_OBJECT_SIZE, pSize * INVENTORY_OBJECT_SIZE, pSize * INVENTORY_OBJECT_SIZE);
+				MeshCollider collider = inventoryObj.GetComponent<MeshCollider> ();
 				if (collider != null) {
 					collider.enabled = false;
 				}
 				if (invObj.getType () != ELevelObjectType.ROOF_VIEWER) {
 					parent2.Rotate (new Vector3 (-10, -10, 0));
-					ObjectAnimatorRotate a = button2.gameObject.AddComponent<ObjectAnimatorRotate> ();
+					ObjectAnimatorRotate a = inventoryObj.gameObject.AddComponent<ObjectAnimatorRotate> ();
 					a.animationDelta = UnityEngine.Random.Range (0, 2) == 0 ? 5 : -5;
 					a.rotateAxis = SceneAxis.Y;
 				}
-				button2.parent = btn;
-				SceneUtils.setLayer (button2.gameObject, layer);
+				inventoryObj.parent = btn;
+				SceneUtils.setLayer (inventoryObj.gameObject, layer);
 			}
 			return addedGems;
 		}
