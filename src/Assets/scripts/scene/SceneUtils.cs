@@ -517,25 +517,25 @@ public class SceneUtils {
                 } else if (tipType == model.ELevelTipType.INVENTORY_BUTTON) {
                     name = "ButtonInventory";
                 }
-                Vector3 buttonPlay = GameObject.Find(name).transform.position;
+                Vector3 buttonPos = GameObject.Find(name).transform.position;
                 float newDist = 1.2f * dist;
                 model.EDirection dir = tipType == model.ELevelTipType.INVENTORY_BUTTON ? model.EDirection.LEFT : model.EDirection.RIGHT;
-                newHand = addNewHandArrow(buttonPlay, dir, model.EDirection.UP, newDist, pointerType);
+                newHand = addNewHandArrow(buttonPos, dir, model.EDirection.UP, newDist, pointerType);
                 setLayer(newHand.gameObject, GameFlow.MAIN_LAYER);
                 newHand.localScale = newHand.localScale * 0.3f;
                 if (dir == model.EDirection.LEFT) {
                     newHand.GetComponent<ObjectAnimatorScale>().animationDelta *= -1;
                 }
             } else if (tipType == model.ELevelTipType.GEM_BUTTON) {
-                Vector3 buttonPlay = GameObject.Find("GemsInfo").transform.position;
+                Vector3 buttonPos = GameObject.Find("GemsInfo").transform.position;
                 float newDist = 1.3f * dist;
-                newHand = addNewHandArrow(buttonPlay, model.EDirection.LEFT, model.EDirection.DOWN, newDist, pointerType);
+                newHand = addNewHandArrow(buttonPos, model.EDirection.LEFT, model.EDirection.DOWN, newDist, pointerType);
                 setLayer(newHand.gameObject, GameFlow.TOOLBAR_LAYER);
                 newHand.localScale = newHand.localScale * 0.5f;
             } else if (tipType == model.ELevelTipType.HINT_BUTTON) {
-                Vector3 buttonPlay = GameObject.Find("HintsInfo").transform.position;
+                Vector3 buttonPos = GameObject.Find("HintsInfo").transform.position;
                 float newDist = 1.9f * dist;
-                newHand = addNewHandArrow(buttonPlay, model.EDirection.RIGHT, model.EDirection.DOWN, newDist, pointerType);
+                newHand = addNewHandArrow(buttonPos, model.EDirection.RIGHT, model.EDirection.DOWN, newDist, pointerType);
                 setLayer(newHand.gameObject, GameFlow.TOOLBAR_LAYER);
                 newHand.localScale = newHand.localScale * 0.5f;
             } else if (toolbarIndex >= 0) {
@@ -675,16 +675,16 @@ public class SceneUtils {
 
     /** Compute the area of the first camera while the GUI remains at the same position. Visible area not the actual screen. Wing and pillar boxes can make this different. */
     public static Vector2 getScreenArea() {
-        float guiHeight = Screen.width;
-        float guiWidth = Screen.height;
+        float guiWidth = Screen.width;
+        float guiHeight = Screen.height;
         float ratio = CameraManager.getAspectRatio();
-        float realRatio = guiHeight / ratio;
-        if (realRatio > guiWidth) {
-            guiHeight = guiWidth * ratio;
-        } else if (realRatio < guiWidth) {
-            guiWidth = realRatio;
+        float heightForWidth = guiWidth / ratio;
+        if (heightForWidth > guiHeight) {
+            guiWidth = guiHeight * ratio;
+        } else if (heightForWidth < guiHeight) {
+            guiHeight = heightForWidth;
         }
-        return new Vector2(guiHeight, guiWidth);
+        return new Vector2(guiWidth, guiHeight);
     }
     
     /** Move a menu object to a new position and make it visible at this position. */
