@@ -448,7 +448,7 @@ public class SceneUtils {
         } else if (pointerType == model.EPointerType.ARROW && arrowPrefab == null) {
             arrowPrefab = (Resources.Load("Prefabs/Arrow2") as GameObject).transform;
         }
-        Transform newHand = (Transform)UnityEngine.Object.Instantiate(pointerType == model.EPointerType.ARROW ? arrowPrefab : handPrefab);
+        Transform newHand = UnityEngine.Object.Instantiate(pointerType == model.EPointerType.ARROW ? arrowPrefab : handPrefab);
         Vector3 posDownRight = refPos + new Vector3(0, 0.25f, 0);
         if (vertical == model.EDirection.UNDEFINED) {
             if (horizontal == model.EDirection.RIGHT) {
