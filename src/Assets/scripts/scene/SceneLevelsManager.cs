@@ -233,11 +233,11 @@ namespace scene
                 so.action = GameAction.EMPTY;
                 so.sound = GameSound.BUTTON_NORMAL;
 
-                ObjectHalo oa = t.gameObject.AddComponent<ObjectHalo>();
+                ObjectHalo objectHalo = t.gameObject.AddComponent<ObjectHalo>();
 
                 if (availableInFutureUpdate)
                 {
-                    oa.halo = haloWhite;
+                    objectHalo.halo = haloWhite;
 
                     GameObject prefab = GameObject.Find("BlockedObject");
                     GameObject go = (GameObject)Instantiate(prefab);
@@ -249,7 +249,7 @@ namespace scene
                 }
                 else if (levelSpot.isEnabled())
                 {
-                    oa.halo = haloGreen;
+                    objectHalo.halo = haloGreen;
                     activeButton = base1;
                     if (!Configs.isLevelFinished(levelSpot.getLevelId()))
                     {
@@ -330,7 +330,7 @@ namespace scene
                 }
                 else
                 {
-                    oa.halo = haloWhite;
+                    objectHalo.halo = haloWhite;
 
                     ObjectAnimatorRotate oar = t.gameObject.AddComponent<ObjectAnimatorRotate>();
                     oar.animationDelta = i % 2 == 0 ? 2 : -2;
@@ -512,17 +512,17 @@ namespace scene
             private readonly float x;
             private readonly float y;
             private readonly int animationStep;
-            private readonly int levedId;
+            private readonly int levelId;
             private bool enabled;
 
-            internal LevelSpot(int levedId, float x, float y, int animationStep)
+            internal LevelSpot(int levelId, float x, float y, int animationStep)
             {
-                this.levedId = levedId;
+                this.levelId = levelId;
                 this.x = x;
                 this.y = y;
                 this.animationStep = animationStep;
 
-                setEnabled(Levels.isLevelEnabled(levedId));
+                setEnabled(Levels.isLevelEnabled(levelId));
             }
 
             internal float getX()
@@ -552,7 +552,7 @@ namespace scene
 
             internal int getLevelId()
             {
-                return levedId;
+                return levelId;
             }
         }
     }
