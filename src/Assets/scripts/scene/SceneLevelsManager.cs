@@ -240,7 +240,7 @@ namespace scene
                     objectHalo.halo = haloWhite;
 
                     GameObject prefab = GameObject.Find("BlockedObject");
-                    GameObject go = (GameObject)Instantiate(prefab);
+                    GameObject go = Instantiate(prefab);
                     go.transform.position = posSceneCenter + new Vector3(0, 1, 0);
 
                     SceneUtils.setLayer(go, GameFlow.DYNAMIC_LAYER);
