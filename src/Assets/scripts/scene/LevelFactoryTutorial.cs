@@ -23,10 +23,10 @@ namespace scene
 			level.addObject(arrowUp, 6, 3);
 			level.addObject(new LevelObjectSpotBomb(), 0, 0);
 
-			LevelObject objectEnd = level.getLastObject();
+			LevelObject objectSpotBomb = level.getLastObject();
 			level.addEnd(new LevelObjectEnd(1), 0, 1, 0, EDirection.DOWN, ESpeedType.NORMAL);
 
-			LevelObject objectStarSpot = level.getLastObject();
+			LevelObject objectEnd = level.getLastObject();
 			level.addObject(new LevelObjectSpot(true), 6, 0);
 			LevelObjectSpot spotLastOnly = (LevelObjectSpot)level.getLastObject();
 			level.addObject(new LevelObjectEmpty(spotLastOnly), 6, 1);
@@ -40,8 +40,8 @@ namespace scene
 
 			// tips
 			level.addTip(new LevelTip(ballStart, "LEVEL_TUTORIAL_1_1", new LevelEvent(EEventType.SCENE_LOAD, ballStart)));
-			level.addTip(new LevelTip(objectEnd, "LEVEL_TUTORIAL_1_2", new LevelEvent(EEventType.SCENE_LOAD, objectEnd)));
-			level.addTip(new LevelTip(objectStarSpot, "LEVEL_TUTORIAL_1_3", new LevelEvent(EEventType.SCENE_LOAD, objectStarSpot)));
+			level.addTip(new LevelTip(objectSpotBomb, "LEVEL_TUTORIAL_1_2", new LevelEvent(EEventType.SCENE_LOAD, objectSpotBomb)));
+			level.addTip(new LevelTip(objectEnd, "LEVEL_TUTORIAL_1_3", new LevelEvent(EEventType.SCENE_LOAD, objectEnd)));
 			level.addTip(new LevelTip(arrowUp, "LEVEL_TUTORIAL_1_4", new LevelEvent(EEventType.SCENE_LOAD, arrowUp)));
 			level.addTip(new LevelTip(arrowLeft, spotLastOnly, "LEVEL_TUTORIAL_1_5",
 				new LevelEvent(EEventType.SCENE_LOAD, arrowLeft), EPointerType.MOVING_HAND));
@@ -335,7 +335,7 @@ namespace scene
 			level.addObject(new LevelObjectDoor(EKeyType.BRONZE), 6, 3);
 			level.addObject(new LevelObjectDoor(EKeyType.BRONZE), 3, 3);
 
-			LevelObject object1 = level.addObject(new LevelObjectCoin(1), 4, 3);
+			LevelObject objectCoin = level.addObject(new LevelObjectCoin(1), 4, 3);
 			level.addObject(new LevelObjectEmpty(), 5, 3);
 			LevelObject starEmpty = level.getLastObject();
 			LevelObject objectUnreachable = new LevelObjectEmpty();
@@ -363,7 +363,7 @@ namespace scene
 			level.addLevelObject(star1);
 			level.addLevelObject(star2);
 			level.addLevelObject(star3);
-			level.addLevelObject(object1);
+			level.addLevelObject(objectCoin);
 			level.addInventoryObject(new LevelObjectKey(EKeyType.BRONZE));
 			level.addHint(1, 0);
 			return level;
