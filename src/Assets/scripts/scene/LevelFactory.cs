@@ -251,13 +251,13 @@ namespace scene
                 {
                     continue;
                 }
-                List<Texts> textsBis = textsPerGroup.ContainsKey(group) ? textsPerGroup[group] : null;
-                if (textsBis == null)
+                List<Texts> groupTexts = textsPerGroup.ContainsKey(group) ? textsPerGroup[group] : null;
+                if (groupTexts == null)
                 {
-                    textsBis = new List<Texts>();
-                    textsPerGroup.Add(group, textsBis);
+                    groupTexts = new List<Texts>();
+                    textsPerGroup.Add(group, groupTexts);
                 }
-                textsBis.Add(text);
+                groupTexts.Add(text);
             }
 
             foreach (string group in textsPerGroup.Keys)
