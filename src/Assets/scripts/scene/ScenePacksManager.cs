@@ -41,18 +41,18 @@ namespace scene
 			
 			if(GameFlow.packId == 0)
 			{
-				int level = Configs.getCurrentPackId();
-				if(level == 0)
+				int packId = Configs.getCurrentPackId();
+				if(packId == 0)
 				{
-					level = 1;
+					packId = 1;
 				}
-				GameFlow.packId = level;
+				GameFlow.packId = packId;
 			}
 
 			if(Configs.getLevelsEndCount() > 0)
 			{
-				int gameIDi = PlatformSpecifics.getNextCycleGameIdWithURL();
-				if(gameIDi > 0)
+				int gameId = PlatformSpecifics.getNextCycleGameIdWithURL();
+				if(gameId > 0)
 				{
 					Transform parent = GameObject.Find("ObjectsMoreGames").transform;
 					SceneUtils.setLayer(parent.gameObject, GameFlow.DYNAMIC_LAYER);
@@ -60,11 +60,11 @@ namespace scene
 					DynamicScene scenePack = GameObject.Find("DynamicCamera").GetComponent<DynamicScene>();
 					scenePack.scrollMinX -= 3.6f;
 
-					GameObject.Find("ButtonMoreGamesObject").GetComponent<MeshRenderer>().material = Resources.Load("Materials/PubIconGame" + gameIDi) as Material;
-					GameObject.Find("ObjectsMoreGames").GetComponent<SceneObject>().refId = gameIDi;
+					GameObject.Find("ButtonMoreGamesObject").GetComponent<MeshRenderer>().material = Resources.Load("Materials/PubIconGame" + gameId) as Material;
+					GameObject.Find("ObjectsMoreGames").GetComponent<SceneObject>().refId = gameId;
 
-					ObjectNewLabel nlfabel = GameObject.Find("ObjectsMoreGamesStand").GetComponent<ObjectNewLabel>();
-					nlfabel.textKey = "GAME_" + gameIDi + "_NAME";
+					ObjectNewLabel label = GameObject.Find("ObjectsMoreGamesStand").GetComponent<ObjectNewLabel>();
+					label.textKey = "GAME_" + gameId + "_NAME";
 				}
 			}
 			checkPack(1, "Tutorial");
