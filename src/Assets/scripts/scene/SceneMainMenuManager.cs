@@ -53,7 +53,7 @@ namespace scene
 
             
             showDailyGift = PerformAction.showDailyGift();
-            Transform t = null;
+            Transform giftHand = null;
 
             if (!showDailyGift)
             {
@@ -63,22 +63,22 @@ namespace scene
             }
             else
             {
-                t = SceneUtils.addNewHandArrow(HINT_CODE_GIFT, "ButtonMoreGems", EDirection.LEFT, EDirection.DOWN, 1.2f, model.EPointerType.HAND);//Reelevant hint
+                giftHand = SceneUtils.addNewHandArrow(HINT_CODE_GIFT, "ButtonMoreGems", EDirection.LEFT, EDirection.DOWN, 1.2f, model.EPointerType.HAND);//Reelevant hint
                 
-                if (t != null)
+                if (giftHand != null)
                 {
-                    t.GetComponent<MeshCollider>().enabled = false;
-                    t.parent = GameObject.Find("MainMenuRoot").transform;
-                    t.localScale *= 0.85f;
+                    giftHand.GetComponent<MeshCollider>().enabled = false;
+                    giftHand.parent = GameObject.Find("MainMenuRoot").transform;
+                    giftHand.localScale *= 0.85f;
                 }
             }
 
-            Transform t2 = SceneUtils.addNewHandArrow(HINT_CODE_PLAY, "ButtonPlay", EDirection.LEFT, EDirection.UP, 1.7f, model.EPointerType.HAND);
+            Transform playHand = SceneUtils.addNewHandArrow(HINT_CODE_PLAY, "ButtonPlay", EDirection.LEFT, EDirection.UP, 1.7f, model.EPointerType.HAND);
 
-            if (t2 != null)
+            if (playHand != null)
             {
-                t2.parent = GameObject.Find("MainMenuRoot").transform;
-                t2.GetComponent<MeshCollider>().enabled = false;
+                playHand.parent = GameObject.Find("MainMenuRoot").transform;
+                playHand.GetComponent<MeshCollider>().enabled = false;
 
                 SceneUtils.setLayer(GameObject.Find("ButtonMoreGames"), GameFlow.HIDDEN_LAYER);
 
@@ -90,21 +90,21 @@ namespace scene
                 starsButton.SetActive(false);
             }
 
-            if(t!=null) SceneUtils.setLayer(t.gameObject, GameFlow.HIDDEN_LAYER);
+            if(giftHand!=null) SceneUtils.setLayer(giftHand.gameObject, GameFlow.HIDDEN_LAYER);
 
-            if (t2 != null)
+            if (playHand != null)
             {
-                SceneUtils.setLayer(t2.gameObject, GameFlow.HIDDEN_LAYER);
+                SceneUtils.setLayer(playHand.gameObject, GameFlow.HIDDEN_LAYER);
             }
             else
             {
-                Transform t3 = SceneUtils.addNewHandArrow(HINT_CODE_FACEBOOK, "ButtonSocialMedia", EDirection.RIGHT, EDirection.DOWN, 1.3f, EPointerType.HAND);//Reelevant hint
+                Transform socialMediaHand = SceneUtils.addNewHandArrow(HINT_CODE_FACEBOOK, "ButtonSocialMedia", EDirection.RIGHT, EDirection.DOWN, 1.3f, EPointerType.HAND);//Reelevant hint
 
-                if (t3 != null)
+                if (socialMediaHand != null)
                 {
-                    t3.parent = GameObject.Find("MainMenuRoot").transform;
-                    t3.GetComponent<MeshCollider>().enabled = false;
-                    t3.localScale *= 0.75f;
+                    socialMediaHand.parent = GameObject.Find("MainMenuRoot").transform;
+                    socialMediaHand.GetComponent<MeshCollider>().enabled = false;
+                    socialMediaHand.localScale *= 0.75f;
                 }
             }
 
@@ -125,45 +125,45 @@ namespace scene
                 loaded = true;
 
                 //Find Hints in child objects: "Animator" to enable hint animators
-                GameObject go = GameObject.Find("ButtonMoreGemsHintHand");
-                if (go != null)
+                GameObject giftHintHand = GameObject.Find("ButtonMoreGemsHintHand");
+                if (giftHintHand != null)
                 {
-                    ObjectBlocking animator = go.GetComponent<ObjectBlocking>();
+                    ObjectBlocking animator = giftHintHand.GetComponent<ObjectBlocking>();
                     animator.setEnabled(true);
 
-                    SceneUtils.setLayer(go, GameFlow.MAIN_LAYER);
+                    SceneUtils.setLayer(giftHintHand, GameFlow.MAIN_LAYER);
                 }
 
-                GameObject go2 = GameObject.Find("ButtonPlayHintHand");
-                if (go == null && go2 != null)
+                GameObject playHintHand = GameObject.Find("ButtonPlayHintHand");
+                if (giftHintHand == null && playHintHand != null)
                 {
-                    ObjectBlocking animator = go2.GetComponent<ObjectBlocking>();
+                    ObjectBlocking animator = playHintHand.GetComponent<ObjectBlocking>();
                     animator.setEnabled(true);
 
-                    SceneUtils.setLayer(go2, GameFlow.MAIN_LAYER);
+                    SceneUtils.setLayer(playHintHand, GameFlow.MAIN_LAYER);
 
                     GameObject goPlay = GameObject.Find("ButtonPlay");
                     ObjectAnimator oa = goPlay.GetComponent<ObjectAnimator>();
                     oa.enabled = true;
                 }
-                if (go == null && go2 == null)
+                if (giftHintHand == null && playHintHand == null)
                 {
-                    GameObject go3 = GameObject.Find("ButtonSocialMediaHintHand");
-                    if (go3 != null)
+                    GameObject socialMediaHintHand = GameObject.Find("ButtonSocialMediaHintHand");
+                    if (socialMediaHintHand != null)
                     {
-                        ObjectBlocking animator = go3.GetComponent<ObjectBlocking>();
+                        ObjectBlocking animator = socialMediaHintHand.GetComponent<ObjectBlocking>();
                         animator.setEnabled(true);
 
-                        SceneUtils.setLayer(go3, GameFlow.MAIN_LAYER);
+                        SceneUtils.setLayer(socialMediaHintHand, GameFlow.MAIN_LAYER);
                     }
                 }
 
                 //Force open, swich the action
                 if (!showDailyGift)
                 {
-                    GameObject go4 = GameObject.Find("ButtonPlay");
-                    go4.GetComponent<SceneObject>().action = GameAction.MENU_PACKS;
-                    SceneUtils.prepareTransitions(go4,false);
+                    GameObject buttonPlay = GameObject.Find("ButtonPlay");
+                    buttonPlay.GetComponent<SceneObject>().action = GameAction.MENU_PACKS;
+                    SceneUtils.prepareTransitions(buttonPlay,false);
                 }
             }
         }
