@@ -55,25 +55,25 @@ namespace scene
             float per = Mathf.Sin(s * Mathf.PI / 2 / MAX_STEP);
             float distanceNow = this.maxDistance * (1 - per);
 
-            float distanceSoma = 0;
+            float distanceSum = 0;
             int index = 0;
             //go backward
             for (int i = this.distances.Length - 1; i >= 0; i--)
             {
                 float dist = this.distances[i];
-                if (distanceSoma + dist >= distanceNow)
+                if (distanceSum + dist >= distanceNow)
                 {
                     index = i;
                     break;
                 }
                 else
                 {
-                    distanceSoma += dist;
+                    distanceSum += dist;
                 }
             }
 
             //compute the distance I want to go foward from index
-            float dN = distanceNow - distanceSoma;
+            float dN = distanceNow - distanceSum;
             float dNext = this.distances[index];
 
             index++;
