@@ -29,7 +29,7 @@ namespace scene
 		}
 		private void reloadBanner(bool load)
 		{
-			if (!load && this.lastReload.AddSeconds((double)this.secondsToReload).CompareTo(DateTime.Now) > 0)
+			if (!load && this.lastReload.AddSeconds(this.secondsToReload).CompareTo(DateTime.Now) > 0)
 			{
 				return;
 			}
@@ -53,9 +53,9 @@ namespace scene
 			}
 			this.screenWidth = Screen.width;
 			this.screenHeight = Screen.height;
-			int w = (int)((float)this.screenWidth * 0.6f);
-			int h = (int)((float)this.screenHeight / 6.4f);
-			this.position = new Rect((float)((this.screenWidth - w) / 2), (float)(this.screenHeight - h), (float)w, (float)h);
+			int w = (int)(this.screenWidth * 0.6f);
+			int h = (int)(this.screenHeight / 6.4f);
+			this.position = new Rect((this.screenWidth - w) / 2, this.screenHeight - h, w, h);
 		}
 		public bool isAdAvailable()
 		{
@@ -80,12 +80,12 @@ namespace scene
 			{
 				return;
 			}
-			if ((float)x < this.position.x || (float)x > this.position.xMax)
+			if (x < this.position.x || x > this.position.xMax)
 			{
 				return;
 			}
 			y = this.screenHeight - y;
-			if ((float)y < this.position.y || (float)y > this.position.yMax)
+			if (y < this.position.y || y > this.position.yMax)
 			{
 				return;
 			}
