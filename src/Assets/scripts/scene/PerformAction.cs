@@ -165,17 +165,17 @@ namespace scene {
 				}
 				if (action == GameAction.RATE_AND_CLOSE_PROMPT) {
 					ScenePrompt.closePrompt();
-					GameObject scenePrompt = GameObject.Find("ButtonBack");
-					scenePrompt.GetComponent<SceneObject>().action = GameAction.NEXT_LEVEL;
-					SceneUtils.prepareTransitions(scenePrompt, false);
+					GameObject button = GameObject.Find("ButtonBack");
+					button.GetComponent<SceneObject>().action = GameAction.NEXT_LEVEL;
+					SceneUtils.prepareTransitions(button, false);
 				}
 			} else if (action == GameAction.SHOW_RATE_PROMPT) {
 				// Hide hands when showing prompt from level end 
 				hideHands();
 				ScenePromptManager.showRatePrompt();
-				GameObject scenePrompt = GameObject.Find("ButtonBack");
-				SceneUtils.prepareTransitions(scenePrompt, true);
-				scenePrompt.GetComponent<SceneObject>().action = GameAction.NEXT_LEVEL;
+				GameObject button = GameObject.Find("ButtonBack");
+				SceneUtils.prepareTransitions(button, true);
+				button.GetComponent<SceneObject>().action = GameAction.NEXT_LEVEL;
 			} else if (action == GameAction.FACEBOOK_LIKE_BROWSER) {
 				Application.OpenURL(PlatformSpecifics.getFacebookLikeURL());
 			} else if (action == GameAction.SHOW_FACEBOOK_LIKE_PROMPT) {
@@ -236,32 +236,32 @@ namespace scene {
 				hideHands();
 				ScenePromptManager.showLevelEndSocialMedia(false);
 				GameObject.Find("ButtonOK").GetComponent<SceneObject>().refId = GameFlow.levelId;
-				GameObject scenePrompt = GameObject.Find("ButtonBack");
-				SceneUtils.prepareTransitions(scenePrompt, true);
-				scenePrompt.GetComponent<SceneObject>().action = GameAction.NEXT_LEVEL;
+				GameObject button = GameObject.Find("ButtonBack");
+				SceneUtils.prepareTransitions(button, true);
+				button.GetComponent<SceneObject>().action = GameAction.NEXT_LEVEL;
 			} else if (action == GameAction.FACEBOOK_SHARE_AND_CLOSE_PROMPT) {
 				Application.OpenURL(PlatformSpecifics.getFacebookShareURL(Levels.getLevelCode(refId), TextsManager.getLangCode()));
 				ScenePrompt.closePrompt();
 			} else if (action == GameAction.SHOW_PUB) {
 				hideHands();
 				ScenePromptManager.showPub();
-				GameObject scenePub = GameObject.Find("ButtonBack");
-				SceneUtils.prepareTransitions(scenePub, true);
-				scenePub.GetComponent<SceneObject>().action = GameAction.CLOSE_PUB;
+				GameObject button = GameObject.Find("ButtonBack");
+				SceneUtils.prepareTransitions(button, true);
+				button.GetComponent<SceneObject>().action = GameAction.CLOSE_PUB;
 			} else if (action == GameAction.CLOSE_PUB) {
 				ScenePub.hidePub();
-				GameObject scenePub = GameObject.Find("ButtonBack");
-				SceneUtils.prepareTransitions(scenePub, true);
-				scenePub.GetComponent<SceneObject>().action = GameAction.NEXT_LEVEL;
+				GameObject button = GameObject.Find("ButtonBack");
+				SceneUtils.prepareTransitions(button, true);
+				button.GetComponent<SceneObject>().action = GameAction.NEXT_LEVEL;
 			} else if (action == GameAction.OPEN_PUB) {
 				if (refId > 0) {
 					ScenePromptManager.openPub(refId);
 				} else {
 					ScenePub.hidePub();
 					ScenePromptManager.openPub(0);
-					GameObject scenePub = GameObject.Find("ButtonBack");
-					SceneUtils.prepareTransitions(scenePub, true);
-					scenePub.GetComponent<SceneObject>().action = GameAction.NEXT_LEVEL;
+					GameObject button = GameObject.Find("ButtonBack");
+					SceneUtils.prepareTransitions(button, true);
+					button.GetComponent<SceneObject>().action = GameAction.NEXT_LEVEL;
 				}
 			} else if (action == GameAction.OPEN_BANNER) {
 				string storeURL = PlatformSpecifics.getGameURL(refId);
