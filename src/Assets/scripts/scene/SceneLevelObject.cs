@@ -170,14 +170,14 @@ namespace scene
 				SceneLevelManager manager = getSLM ();
 				Vector3 scale = new Vector3 (1f, 1f, 1f);
 				position.y = -0.3f;
-				bool b = manager.computePositionScaleAndRotation (levelObject, ref position, ref scale);
+				bool rotates = manager.computePositionScaleAndRotation (levelObject, ref position, ref scale);
 
 				transform.parent.position = position;
 				gameObject.transform.localScale = scale;
 				if (gameObject.GetComponent<ObjectAnimatorRotate> () != null) {
-					gameObject.GetComponent<ObjectAnimatorRotate> ().enabled = b;
+					gameObject.GetComponent<ObjectAnimatorRotate> ().enabled = rotates;
 				}
-				if (!b) {
+				if (!rotates) {
 					gameObject.transform.rotation = Quaternion.identity;
 				}
 				manager.updateNewObjectInSpot (transform, levelObject);
