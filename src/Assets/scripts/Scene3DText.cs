@@ -122,16 +122,15 @@ public class Scene3DText
 		float x = -X_GAP;
 		
 		List<Transform> list = new List<Transform>();
-		int matsLen = text.Length;
 		int matIndex = 0;
 		char[] chars = text.ToCharArray();
 		char[] charsUC = text.ToUpper().ToCharArray();
 		
-		List<string> obj = new List<string>();
+		List<string> charParts = new List<string>();
 		
 		for(int i = 0; i < chars.Length; i++)
 		{
-			obj.Clear();
+			charParts.Clear();
 			
 			char c = chars[i];
 			
@@ -150,41 +149,41 @@ public class Scene3DText
 			else
 			{
 				char cUC = charsUC[i];
-				bool isUpper = c != cUC;
+				bool isLower = c != cUC;
 				int rotIndex = 0;
-				byte o = 0;
-				string o2 = string.Empty;
+				byte charCode = 0;
+				string accent = string.Empty;
 				
 				if(cUC == '¿')
 				{
-					o = 63;
+					charCode = 63;
 					rotIndex = 180;
 				}
 				else if(cUC == '¡')
 				{
-					o = 33;
+					charCode = 33;
 					rotIndex = 180;
 				}
 				else if(specials.ContainsKey(cUC))
 				{
 					string[] cs = specials[cUC].Split(',');
-					o = byte.Parse(cs[0]);
-					o2 = cs[1];
+					charCode = byte.Parse(cs[0]);
+					accent = cs[1];
 				}
 				else if(Scene3DText.chars.ContainsKey(cUC))
 				{
-					o = byte.Parse(Scene3DText.chars[cUC]);
+					charCode = byte.Parse(Scene3DText.chars[cUC]);
 				}
 				
-				obj.Add(o.ToString());
-				if(!string.Empty.Equals(o2))
+				charParts.Add(charCode.ToString());
+				if(!string.Empty.Equals(accent))
 				{
-					obj.Add(o2);
+					charParts.Add(accent);
 				}
 				
 				bool addGap = true;
 				float charW = 0;
-				foreach(string s in obj)			
+				foreach(string s in charParts)			
 				{
 					Transform charTransform = null;
 					
@@ -207,9 +206,9 @@ public class Scene3DText
 					float charZ = 0;
 					float charGap = X_GAP;
 					
-					charTransform = Transform.Instantiate(charTransform) as Transform;
+					charTransform = Transform.Instantiate(charTransform);
 					
-					if(isUpper)
+					if(isLower)
 					{
 						charTransform.localScale *= R_LOWER;
 						charZ = Z_LOWER;
