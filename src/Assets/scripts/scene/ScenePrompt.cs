@@ -54,9 +54,9 @@ namespace scene
 			}
 			object3dtext1.addKeyValue(STORE_KEY, model.Runtime.STORE_NAME);
 			object3dtext2.addKeyValue(STORE_KEY, model.Runtime.STORE_NAME);
-			SceneObject object1SceneObject = GameObject.Find("ButtonOK").GetComponent<SceneObject>();
-			object1SceneObject.action = gameAction;
-			object1SceneObject.refId = refId;
+			SceneObject buttonOKSceneObject = GameObject.Find("ButtonOK").GetComponent<SceneObject>();
+			buttonOKSceneObject.action = gameAction;
+			buttonOKSceneObject.refId = refId;
 			
 			bool purchasePack = gameAction == GameAction.PURCHASE_PACK || gameAction == GameAction.PURCHASE_PACK_AND_VIDEO || gameAction == GameAction.LEVEL_END_SHOW_VIDEO_AD;
 			bool goodPrompt1 = purchasePack && "INSUFFICIENT_GEMS_PROMPT_1".Equals(line1) ? false : good;
@@ -131,9 +131,9 @@ namespace scene
 			}
 			o.transform.rotation = Quaternion.identity;
 			o.transform.localScale = Vector3.one;
-			ObjectAnimator[] ceao = o.GetComponents<ObjectAnimator>();
-			foreach (ObjectAnimator ceo in ceao) {
-				ceo.ResetAnimation(true);
+			ObjectAnimator[] animators = o.GetComponents<ObjectAnimator>();
+			foreach (ObjectAnimator animator in animators) {
+				animator.ResetAnimation(true);
 			}
 			o.materials[0] = good ? goodMaterial : badMaterial;
 		}
@@ -155,7 +155,7 @@ namespace scene
 	
 		private static void showHidePromptAux(int gems, int hints, GameAction action, GameAction actionOff)
 		{
-			GameObject[] array = GameObject.FindGameObjectsWithTag("Prompt");
+			GameObject[] promptObjects = GameObject.FindGameObjectsWithTag("Prompt");
 			GameObject mainCamera = GameObject.Find("MainCamera");
 			EPromptButtons prompt = GameFlow.prompt;
 			int layer = prompt != EPromptButtons.NONE ? GameFlow.MAIN_LAYER : GameFlow.HIDDEN_LAYER;
@@ -167,7 +167,7 @@ namespace scene
 				promptObject.transform.position += new Vector3(0f, 100f, 0f);
 			}
 			
-			Material mmaa = null;
+			Material buttonMaterial = null;
 			Transform haloTrans = null;
 			if (show)
 			{
@@ -175,7 +175,7 @@ namespace scene
 					if (matVideo == null) {
 						matVideo = Resources.Load("Materials/ButtonVideo", typeof(Material)) as Material;
 					}
-					mmaa = matVideo;
+					buttonMaterial = matVideo;
 					if (haloBlue == null) {
 						haloBlue = (Resources.Load("Prefabs/ObjectHaloBlue") as GameObject).transform;
 					}
@@ -184,7 +184,7 @@ namespace scene
 					if (matRate == null) {
 						matRate = Resources.Load("Materials/ButtonStar", typeof(Material)) as Material;
 					}
-					mmaa = matRate;
+					buttonMaterial = matRate;
 					if (haloYellow == null) {
 						haloYellow = (Resources.Load("Prefabs/ObjectHaloYellow") as GameObject).transform;
 					}
@@ -193,7 +193,7 @@ namespace scene
 					if (matSocial == null) {
 						matSocial = Resources.Load("Materials/ButtonSocialMedia", typeof(Material)) as Material;
 					}
-					mmaa = matSocial;
+					buttonMaterial = matSocial;
 					if (haloBlue == null) {
 						haloBlue = (Resources.Load("Prefabs/ObjectHaloBlue") as GameObject).transform;
 					}
@@ -202,7 +202,7 @@ namespace scene
 					if (matOK == null) {
 						matOK = Resources.Load("Materials/ButtonOK", typeof(Material)) as Material;
 					}
-					mmaa = matOK;
+					buttonMaterial = matOK;
 					if (haloGreen == null) {
 						haloGreen = (Resources.Load("Prefabs/ObjectHaloGreen") as GameObject).transform;
 					}
@@ -211,134 +211,134 @@ namespace scene
 			}
 
 			bool hasIAPs = GameManager.getGameManager().getIAPManager().hasIAPs();
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < promptObjects.Length; i++)
 			{
-				GameObject gameObject = array[i];
+				GameObject gameObject = promptObjects[i];
 				if ("Prompt".Equals(gameObject.name))
 					continue;
-				int num = layer;
+				int objectLayer = layer;
 				
 				if ("ButtonOK".Equals(gameObject.name)) {
 					if (action == GameAction.PURCHASE_PACK || action == GameAction.PURCHASE_PACK_AND_VIDEO) {
-						num = GameFlow.HIDDEN_LAYER;
+						objectLayer = GameFlow.HIDDEN_LAYER;
 					} else {
 						bool hide = prompt == EPromptButtons.NONE || prompt == EPromptButtons.INFO || prompt == EPromptButtons.NOK;
 						if (hide) {
-							num = GameFlow.HIDDEN_LAYER;
+							objectLayer = GameFlow.HIDDEN_LAYER;
 						}
-						ObjectAnimator component = gameObject.GetComponent<ObjectAnimator>();
-						component.Finish();
-						component.animationStep = 500;
-						gameObject.GetComponent<MeshRenderer>().material = mmaa;
+						ObjectAnimator animator = gameObject.GetComponent<ObjectAnimator>();
+						animator.Finish();
+						animator.animationStep = 500;
+						gameObject.GetComponent<MeshRenderer>().material = buttonMaterial;
 						gameObject.GetComponent<ObjectHalo>().halo = haloTrans;
 						gameObject.GetComponent<ObjectHalo>().Awake();
 					}
 				} else if ("ButtonNOK".Equals(gameObject.name)) {
 					if (action == GameAction.PURCHASE_PACK || action == GameAction.PURCHASE_PACK_AND_VIDEO) {
-						num = GameFlow.HIDDEN_LAYER;
+						objectLayer = GameFlow.HIDDEN_LAYER;
 					} else {
 						gameObject.GetComponent<SceneObject>().action = actionOff;
 						bool hide = prompt == EPromptButtons.NONE || prompt == EPromptButtons.INFO || prompt == EPromptButtons.OK;
 						if (hide) {
-							num = GameFlow.HIDDEN_LAYER;
+							objectLayer = GameFlow.HIDDEN_LAYER;
 						}
-						ObjectAnimator component = gameObject.GetComponent<ObjectAnimator>();
-						component.Finish();
+						ObjectAnimator animator = gameObject.GetComponent<ObjectAnimator>();
+						animator.Finish();
 						Vector3 oldPosition = gameObject.transform.localPosition;
 						float px = System.Math.Abs(oldPosition.x);
 						gameObject.transform.localPosition = new Vector3(prompt == EPromptButtons.OK_NOK ? -px : px, oldPosition.y, oldPosition.z);
-						component.animationStep = 0;
-						component.Start();
+						animator.animationStep = 0;
+						animator.Start();
 					}
 				} else if ("PromptCoinsTitle".Equals(gameObject.name)) {
 					if (action == GameAction.PURCHASE_PACK || action == GameAction.PURCHASE_PACK_AND_VIDEO) {
-						num = GameFlow.HIDDEN_LAYER;
+						objectLayer = GameFlow.HIDDEN_LAYER;
 					} else if (gems > 0) {
-						Object3DText component = gameObject.GetComponent<Object3DText>();
+						Object3DText object3DText = gameObject.GetComponent<Object3DText>();
 						bool good = action == GameAction.CLAIM_DAILY_GIFT 
 							|| action == GameAction.PURCHASE_PACK || action == GameAction.PURCHASE_SMALL_PACK || action == GameAction.PURCHASE_MEDIUM_PACK || action == GameAction.PURCHASE_BIG_PACK
 							|| action == GameAction.CLOSE_PROMPT_AND_UPDATE_GEMS || action == GameAction.LEVEL_END_SHOW_VIDEO_AD
 							|| action == GameAction.FACEBOOK_LIKE_AND_CLOSE_PROMPT;
-						component.text = (good ? "+" : string.Empty) + gems.ToString();
-						updatePrompt(component, good);
-						component.Start();
+						object3DText.text = (good ? "+" : string.Empty) + gems.ToString();
+						updatePrompt(object3DText, good);
+						object3DText.Start();
 					} else {
-						num = GameFlow.HIDDEN_LAYER;
+						objectLayer = GameFlow.HIDDEN_LAYER;
 						if (gameObject.transform.childCount > 0) {
 							UnityEngine.Object.Destroy(gameObject.transform.GetChild (0).gameObject);
 						}
 					}
 				} else if ("PromptCoin".Equals(gameObject.name)) {
 					if (action == GameAction.PURCHASE_PACK || action == GameAction.PURCHASE_PACK_AND_VIDEO) {
-						num = GameFlow.HIDDEN_LAYER;
+						objectLayer = GameFlow.HIDDEN_LAYER;
 					} else if ((gems == 0)) {
-						num = GameFlow.HIDDEN_LAYER;
+						objectLayer = GameFlow.HIDDEN_LAYER;
 					}
 				} else if ("PromptHintsTitle".Equals(gameObject.name)) {
 					if (hints > 0) {
-						Object3DText component = gameObject.GetComponent<Object3DText>();
-						component.text = "+ " + hints.ToString();
-						updatePrompt(component, true);
-						component.Start();
+						Object3DText object3DText = gameObject.GetComponent<Object3DText>();
+						object3DText.text = "+ " + hints.ToString();
+						updatePrompt(object3DText, true);
+						object3DText.Start();
 					} else {
-						num = GameFlow.HIDDEN_LAYER;
+						objectLayer = GameFlow.HIDDEN_LAYER;
 						if (gameObject.transform.childCount > 0) {
 							UnityEngine.Object.Destroy(gameObject.transform.GetChild (0).gameObject);
 						}
 					}
 				} else if ("PromptHint".Equals(gameObject.name)) {
 					if (hints == 0) {
-						num = GameFlow.HIDDEN_LAYER;
+						objectLayer = GameFlow.HIDDEN_LAYER;
 					}
 				} else if ("Prompt1".Equals(gameObject.name) || "Prompt2".Equals(gameObject.name)) {
-					if (num == GameFlow.HIDDEN_LAYER && gameObject.transform.childCount > 0) {
+					if (objectLayer == GameFlow.HIDDEN_LAYER && gameObject.transform.childCount > 0) {
 						UnityEngine.Object.Destroy(gameObject.transform.GetChild (0).gameObject);
 					}
 				} else if ("PackFree".Equals(gameObject.name)) {
 					if (action == GameAction.PURCHASE_PACK || action == GameAction.PURCHASE_PACK_AND_VIDEO) {
-						num = updateGemsPack(gameObject, action == GameAction.PURCHASE_PACK_AND_VIDEO, hasIAPs);
+						objectLayer = updateGemsPack(gameObject, action == GameAction.PURCHASE_PACK_AND_VIDEO, hasIAPs);
 					} else {
-						num = GameFlow.HIDDEN_LAYER;
+						objectLayer = GameFlow.HIDDEN_LAYER;
 					}
 				} else if ("PackSmall".Equals(gameObject.name)) {
 					if (action == GameAction.PURCHASE_PACK || action == GameAction.PURCHASE_PACK_AND_VIDEO) {
-						num = updateGemsPack(gameObject, action == GameAction.PURCHASE_PACK_AND_VIDEO, hasIAPs);
+						objectLayer = updateGemsPack(gameObject, action == GameAction.PURCHASE_PACK_AND_VIDEO, hasIAPs);
 					} else {
-						num = GameFlow.HIDDEN_LAYER;
+						objectLayer = GameFlow.HIDDEN_LAYER;
 					}
 				} else if ("PackMedium".Equals(gameObject.name)) {
 					if (action == GameAction.PURCHASE_PACK || action == GameAction.PURCHASE_PACK_AND_VIDEO) {
-						num = updateGemsPack(gameObject, action == GameAction.PURCHASE_PACK_AND_VIDEO, hasIAPs);
+						objectLayer = updateGemsPack(gameObject, action == GameAction.PURCHASE_PACK_AND_VIDEO, hasIAPs);
 					} else {
-						num = GameFlow.HIDDEN_LAYER;
+						objectLayer = GameFlow.HIDDEN_LAYER;
 					}
 				} else if ("PackBig".Equals(gameObject.name)) {
 					if (action == GameAction.PURCHASE_PACK || action == GameAction.PURCHASE_PACK_AND_VIDEO) {
-						num = updateGemsPack(gameObject, action == GameAction.PURCHASE_PACK_AND_VIDEO, hasIAPs);
+						objectLayer = updateGemsPack(gameObject, action == GameAction.PURCHASE_PACK_AND_VIDEO, hasIAPs);
 					} else {
-						num = GameFlow.HIDDEN_LAYER;
+						objectLayer = GameFlow.HIDDEN_LAYER;
 					}
 				} else if ("ButtonNOKBack".Equals(gameObject.name)) {
 					if (action != GameAction.PURCHASE_PACK && action != GameAction.PURCHASE_PACK_AND_VIDEO) {
-						num = GameFlow.HIDDEN_LAYER;
+						objectLayer = GameFlow.HIDDEN_LAYER;
 					}
 				} else if ("RemoveBannerTitle".Equals(gameObject.name)) {
-					num = GameFlow.HIDDEN_LAYER;
+					objectLayer = GameFlow.HIDDEN_LAYER;
 					if (AdsManager.hasBanner()) {
 						if (action == GameAction.PURCHASE_PACK) {
 							gameObject.transform.position = new Vector3(0f, gameObject.transform.position.y, gameObject.transform.position.z);
-							num = GameFlow.MAIN_LAYER;
+							objectLayer = GameFlow.MAIN_LAYER;
 						} else if (action == GameAction.PURCHASE_PACK_AND_VIDEO) {
 							gameObject.transform.position = new Vector3(1f, gameObject.transform.position.y, gameObject.transform.position.z);
-							num = GameFlow.MAIN_LAYER;
+							objectLayer = GameFlow.MAIN_LAYER;
 						}
 					}
 				}
 				
-				SceneUtils.setLayer(gameObject, num);
+				SceneUtils.setLayer(gameObject, objectLayer);
 				ObjectHalo objectHalo = gameObject.GetComponent<ObjectHalo>();
 				if (objectHalo != null) {
-					objectHalo.setLayer(num);
+					objectHalo.setLayer(objectLayer);
 					if (prompt != EPromptButtons.NONE) {
 						objectHalo.ForceUpdate(mainCamera);
 					}
