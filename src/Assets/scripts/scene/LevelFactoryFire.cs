@@ -129,30 +129,30 @@ namespace scene
 			// end
 			level.addObject (new LevelObjectSpotBomb (), 7, 5, 0);
 			level.addEnd (new LevelObjectEnd (1), 7, 4, 0, EDirection.DOWN, ESpeedType.NORMAL);
-			LevelObjectShield fireFixed = new LevelObjectShield (EEnergyType.FIRE);
-			level.addObject (fireFixed, 5, 5, 0);
+			LevelObjectShield fireShield = new LevelObjectShield (EEnergyType.FIRE);
+			level.addObject (fireShield, 5, 5, 0);
 			// coins
 			LevelObject star_5_2 = level.addObject (new LevelObjectStar (), 5, 3, 0);
 			LevelObject star_7_0 = level.addObject (new LevelObjectStar (), 7, 1, 0);
 			LevelObject star_0_2 = level.addObject (new LevelObjectStar (), 0, 3, 0);
 			LevelObject coin02_1_1 = level.addObject (new LevelObjectCoin (1), 1, 2, 0);	
 			level.addBall (new LevelObjectBall (3), 1, 4, 0, EDirection.RIGHT, ESpeedType.NORMAL);
-			level.addTip (new LevelTip (fireFixed, 
-				"LEVEL_FIRE_3_1", new LevelEvent (EEventType.SCENE_LOAD, fireFixed)));									
+			level.addTip (new LevelTip (fireShield, 
+				"LEVEL_FIRE_3_1", new LevelEvent (EEventType.SCENE_LOAD, fireShield)));									
 			level.addTip (new LevelTip (null, 
 				"LEVEL_FIRE_3_2", new LevelEvent (EEventType.SCENE_LOAD, null)));						
 
 			level.newHints ();
 			level.addLevelObject (star_5_2);
 			level.addLevelObject (star_0_2);
-			level.addLevelObject (fireFixed);																														
+			level.addLevelObject (fireShield);																														
 			level.addLevelObject (coin02_1_1);	
 			level.addHint (1, 0);	
 
 			level.newHints ();
 			level.addLevelObject (star_5_2);
 			level.addLevelObject (star_7_0);
-			level.addLevelObject (fireFixed);																										
+			level.addLevelObject (fireShield);																										
 			level.addInventoryObject (new LevelObjectShield (EEnergyType.FIRE));
 			level.addHint (0, 0);	
 			return level;
