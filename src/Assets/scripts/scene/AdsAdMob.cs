@@ -34,7 +34,7 @@ namespace scene
 				{
 					return;
 				}
-				if (this.lastReload.AddSeconds((double)this.secondsToReload).CompareTo(DateTime.Now) > 0)
+				if (this.lastReload.AddSeconds(this.secondsToReload).CompareTo(DateTime.Now) > 0)
 				{
 					return;
 				}

@@ -201,7 +201,7 @@ namespace scene
                     phaseStartPos = currentPosition;
                 }
 
-                float step4 = (step - TWO_HANDS_PHASE_3_MAX_STEP) / ((float)MAX_STEP - TWO_HANDS_PHASE_3_MAX_STEP);
+                float step4 = (step - TWO_HANDS_PHASE_3_MAX_STEP) / (MAX_STEP - TWO_HANDS_PHASE_3_MAX_STEP);
 
                 float ratio = -1 + (Mathf.Sin((step4 * Mathf.PI / 2)) * 0.75f);
 

@@ -133,8 +133,8 @@ namespace scene
                     hand.name = "Tip1Hand";
                     hand.localScale *= 0.5f;
                     SceneUtils.setLayer(hand.gameObject, GameFlow.TOOLBAR2_LAYER);
-                    (hand.gameObject.GetComponent<ObjectAnimatorMove>() as ObjectAnimatorMove).enabled = false;
-                    (hand.gameObject.GetComponent<ObjectAnimatorScale>() as ObjectAnimatorScale).enabled = false;
+                    hand.gameObject.GetComponent<ObjectAnimatorMove>().enabled = false;
+                    hand.gameObject.GetComponent<ObjectAnimatorScale>().enabled = false;
                     ObjectAnimatorMoveAndScale animatorMoveAndScale = hand.gameObject.AddComponent<ObjectAnimatorMoveAndScale>();
                     animatorMoveAndScale.animationRatio = 0.2f;
                     animatorMoveAndScale.animationDelta = 10;
@@ -243,7 +243,7 @@ namespace scene
             Transform label = box.GetChild(0);
             label.localScale *= 1.5f;
             label.position += new Vector3(0f, 1.2f, 0f);
-            (label.GetComponent<ObjectNewLabel>() as ObjectNewLabel).group = "Tip"; // to not move at group's animation
+            label.GetComponent<ObjectNewLabel>().group = "Tip"; // to not move at group's animation
 
             if (enabled)
             {
