@@ -38,9 +38,9 @@ public class AdsVungle: AdsFullScreenBase{
 		return NETWORK_ID;
 	}
 
-	private void onAdFinishedEvent(string arg1, AdFinishedEventArgs arg2)
+	private void onAdFinishedEvent(string placementId, AdFinishedEventArgs args)
 	{
-		if (arg2.IsCompletedView){
+		if (args.IsCompletedView){
 			AdsManager.onReward();
 		}else{
 			AdsManager.onSkipped();

@@ -6,8 +6,8 @@ namespace scene {
         public int animationDelta;
 
         protected CameraTransitionPath createPath() {
-            GameObject cameraCTP = GameObject.Find("DynamicCamera");
-            CameraTransitionPath path = cameraCTP.AddComponent<CameraTransitionPath>();
+            GameObject dynamicCamera = GameObject.Find("DynamicCamera");
+            CameraTransitionPath path = dynamicCamera.AddComponent<CameraTransitionPath>();
             path.animationDelta = animationDelta;
 
             GameManager.getGameManager().setCamera(this.GetComponent<Camera>(), this.name);

@@ -17,8 +17,8 @@ namespace scene {
 		
 		public override bool equals(GameEvent other) {
 			if(other != null && other.getType() == this.getType()) {
-				SceneEvent osse = (SceneEvent)other;
-				return osse.getSource() == this.getSource();
+				SceneEvent otherSceneEvent = (SceneEvent)other;
+				return otherSceneEvent.getSource() == this.getSource();
 			}
 			return false;
 		}

@@ -25,8 +25,8 @@ namespace scene
 			}
 			else
 			{
-				int gameIDi = PlatformSpecifics.getNextCycleGameId();
-				GameObject.Find("ButtonMoreGamesObject").GetComponent<MeshRenderer>().material = Resources.Load("Materials/PubIconGame" + gameIDi) as Material;
+				int gameId = PlatformSpecifics.getNextCycleGameId();
+				GameObject.Find("ButtonMoreGamesObject").GetComponent<MeshRenderer>().material = Resources.Load("Materials/PubIconGame" + gameId) as Material;
 				if(possibleGameIDs.Count < 3)
 				{
 					hideGameButtonIfUnavailable(possibleGameIDs, Constants.GAME_ID_TicTacToe3D);
