@@ -30,7 +30,7 @@ namespace scene
                 Destroy(haloObj.gameObject);
             }
 
-            haloObj = (Transform)Instantiate(halo);
+            haloObj = Instantiate(halo);
             haloObj.localScale = new Vector3(haloObj.localScale.x * scale.x, haloObj.localScale.y * scale.y, haloObj.localScale.z * scale.z);
             haloObj.gameObject.layer = gameObject.layer;
             ObjectAnimatorJump anim = transform.GetComponent<ObjectAnimatorJump>();

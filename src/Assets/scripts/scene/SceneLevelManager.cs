@@ -1147,73 +1147,73 @@ namespace scene {
         protected Transform instantiateSceneObject(LevelObject levelObject) {
             Transform sceneObject = null;
             if (levelObject.getType() == ELevelObjectType.BALL) {
-                sceneObject = (Object.Instantiate(ball) as Transform);
+                sceneObject = Object.Instantiate(ball);
                 balls.Add((LevelObjectBall)levelObject, sceneObject);
             } else if (levelObject.getType() == ELevelObjectType.BLOCK) {
-                sceneObject = (Object.Instantiate(levelObject.getGroupId() > 0 ? blockGroup : block) as Transform);
+                sceneObject = Object.Instantiate(levelObject.getGroupId() > 0 ? blockGroup : block);
             } else if (levelObject.getType() == ELevelObjectType.MOVABLE_BLOCK) {
-                sceneObject = (Object.Instantiate(levelObject.getGroupId() > 0 ? blockGroup : block) as Transform);
+                sceneObject = Object.Instantiate(levelObject.getGroupId() > 0 ? blockGroup : block);
             } else if (levelObject.getType() == ELevelObjectType.DOOR) {
                 LevelObjectDoor door = (LevelObjectDoor)levelObject;
                 if (door.getKeyType() == EKeyType.GOLD) {
-                    sceneObject = (Object.Instantiate(doorGold) as Transform);
+                    sceneObject = Object.Instantiate(doorGold);
                 } else if (door.getKeyType() == EKeyType.SILVER) {
-                    sceneObject = (Object.Instantiate(doorSilver) as Transform);
+                    sceneObject = Object.Instantiate(doorSilver);
                 } else if (door.getKeyType() == EKeyType.BRONZE) {
-                    sceneObject = (Object.Instantiate(doorBronze) as Transform);
+                    sceneObject = Object.Instantiate(doorBronze);
                 }
             } else if (levelObject.getType() == ELevelObjectType.BLOCK_ENERGY) {
                 LevelObjectBlockEnergy blockEnergy = (LevelObjectBlockEnergy)levelObject;
-                sceneObject = (Object.Instantiate(this.blockEnergy) as Transform);
+                sceneObject = Object.Instantiate(this.blockEnergy);
                 updateBlockEnergy(sceneObject, blockEnergy);
             } else if (levelObject.getType() == ELevelObjectType.ENEMY) {
                 sceneObject = new GameObject().transform;
-                Transform obj = (Object.Instantiate(enemy) as Transform);
+                Transform obj = Object.Instantiate(enemy);
                 obj.parent = sceneObject;
                 obj.localPosition = Vector3.zero;
             } else if (levelObject.getType() == ELevelObjectType.FIRE) {
-                sceneObject = (Object.Instantiate(fire) as Transform);
+                sceneObject = Object.Instantiate(fire);
                 addAudioSource(sceneObject, GameSound.LEVEL_FIRE, false);
             } else if (levelObject.getType() == ELevelObjectType.ICE) {
-                sceneObject = (Object.Instantiate(ice) as Transform);
+                sceneObject = Object.Instantiate(ice);
                 addAudioSource(sceneObject, GameSound.LEVEL_ICE, true);
             } else if (levelObject.getType() == ELevelObjectType.SNOW) {
-                sceneObject = (Object.Instantiate(snow) as Transform);
+                sceneObject = Object.Instantiate(snow);
             } else if (levelObject.getType() == ELevelObjectType.LIGHTNING) {
-                sceneObject = (Object.Instantiate(lightning) as Transform);
+                sceneObject = Object.Instantiate(lightning);
                 addAudioSource(sceneObject, GameSound.LEVEL_LIGHTNING, false);
             } else if (levelObject.getType() == ELevelObjectType.WATER) {
                 LevelObjectWater water = (LevelObjectWater)levelObject;
                 if (water.isClockwise()) {
-                    sceneObject = (Object.Instantiate(this.water) as Transform);
+                    sceneObject = Object.Instantiate(this.water);
                 } else {
-                    sceneObject = (Object.Instantiate(water2) as Transform);
+                    sceneObject = Object.Instantiate(water2);
                 }
                 addAudioSource(sceneObject, GameSound.LEVEL_WATER, false);
             } else if (levelObject.getType() == ELevelObjectType.RAIN) {
-                sceneObject = (Object.Instantiate(rain) as Transform);
+                sceneObject = Object.Instantiate(rain);
             } else if (levelObject.getType() == ELevelObjectType.MINE) {
-                sceneObject = (Object.Instantiate(mine) as Transform);
+                sceneObject = Object.Instantiate(mine);
             } else if (levelObject.getType() == ELevelObjectType.SPOT) {
-                sceneObject = (Object.Instantiate(spot) as Transform);
+                sceneObject = Object.Instantiate(spot);
                 LevelObjectSpot o = (LevelObjectSpot)levelObject;
                 if (!o.isActive()) {
                     sceneObject.GetComponent<MeshRenderer>().material = spotDisabled;
                 }
             } else if (levelObject.getType() == ELevelObjectType.SPOT_BOMB) {
-                sceneObject = (Object.Instantiate(spotBomb) as Transform);
+                sceneObject = Object.Instantiate(spotBomb);
             } else if (levelObject.getType() == ELevelObjectType.STAR) {
-                sceneObject = (Object.Instantiate(star) as Transform);
+                sceneObject = Object.Instantiate(star);
                 if (levelObject.getLevel().getInventory().isCurrentLevelObjectMagnet()) {
-                    Transform magnetObj = (Object.Instantiate(magnetEffect) as Transform);
+                    Transform magnetObj = Object.Instantiate(magnetEffect);
                     magnetObj.parent = sceneObject;
                     nearObjects.Add(levelObject, sceneObject);
                 }
             } else if (levelObject.getType() == ELevelObjectType.COIN) {
                 LevelObjectCoin coin = (LevelObjectCoin)levelObject;
-                sceneObject = (Object.Instantiate(coin.getTotal() == 1 ? coin1 : coin3) as Transform);
+                sceneObject = Object.Instantiate(coin.getTotal() == 1 ? coin1 : coin3);
                 if (levelObject.getLevel().getInventory().isCurrentLevelObjectMagnet()) {
-                    Transform magnetObj = (Object.Instantiate(magnetEffect) as Transform);
+                    Transform magnetObj = Object.Instantiate(magnetEffect);
                     magnetObj.parent = sceneObject;
                     nearObjects.Add(levelObject, sceneObject);
                 }
@@ -1225,22 +1225,22 @@ namespace scene {
             } else if (levelObject.getType() == ELevelObjectType.TELEPORT) {
                 LevelObjectTeleport teleportObj = (LevelObjectTeleport)levelObject;
                 if (teleportObj.isEnabled()) {
-                    sceneObject = (Object.Instantiate(teleport) as Transform);
+                    sceneObject = Object.Instantiate(teleport);
                     addAudioSource(sceneObject, GameSound.LEVEL_TELEPORT_NEAR, false);
                 }
             } else if (levelObject.getType() == ELevelObjectType.SWITCH) {
-                sceneObject = (Object.Instantiate(switchObj) as Transform);
+                sceneObject = Object.Instantiate(switchObj);
             } else if (levelObject.getType() == ELevelObjectType.REFILL) {
                 sceneObject = new GameObject().transform;
-                Transform obj = (Object.Instantiate(refill) as Transform);
+                Transform obj = Object.Instantiate(refill);
                 obj.parent = sceneObject;
                 obj.localPosition = Vector3.zero;
             } else if (levelObject.getType() == ELevelObjectType.REMOVER) {
-                sceneObject = (Object.Instantiate(removerObject) as Transform);
+                sceneObject = Object.Instantiate(removerObject);
                 LevelObjectRemover remover = (LevelObjectRemover)levelObject;
                 refreshRemover(sceneObject.gameObject, remover);
             } else if (levelObject.getType() == ELevelObjectType.ROOF) {
-                sceneObject = (Object.Instantiate(fog) as Transform);
+                sceneObject = Object.Instantiate(fog);
                 roofs.Add((LevelObjectRoof)levelObject, sceneObject);
             }
             return sceneObject;
@@ -1290,7 +1290,7 @@ namespace scene {
         }
 
         private Transform instantiateArrow(Transform parent, LevelObjectArrow levelObjectArrow) {
-            Transform result = (Object.Instantiate(levelObjectArrow.hasMultipleDirections() ? levelObjectArrow.isClockwise() ? arrow1 : arrow2 : arrow) as Transform);
+            Transform result = Object.Instantiate(levelObjectArrow.hasMultipleDirections() ? levelObjectArrow.isClockwise() ? arrow1 : arrow2 : arrow);
             result.parent = parent;
             ObjectAnimatorRotateOnce animator = result.gameObject.AddComponent<ObjectAnimatorRotateOnce>();
             animator.animationStepToEnd = 250;
@@ -1490,7 +1490,7 @@ namespace scene {
                     sceneLevelObject.setLevelObject(levelObject);
                     sceneObject.localScale = scale;
                 } else {
-                    Transform newBoxInventory = (Object.Instantiate(toolbar ? objectBoxToolbar : objectBoxInventory) as Transform);
+                    Transform newBoxInventory = Object.Instantiate(toolbar ? objectBoxToolbar : objectBoxInventory);
                     newBoxInventory.name = newBoxInventory.name + id;
                     SceneUtils.addItem(newBoxInventory, null, sceneObject, levelObject, pos.x, pos.z, BOX_SCALE, BOX_BACK_WIDTH_RATIO, GameAction.TOOLBAR_ITEM, available, index % 2 == 0, "NONE");
                     newBoxInventory.parent = baseObject;
@@ -1667,11 +1667,11 @@ namespace scene {
                 Transform energyObject = null;
                 int energy = ball.getEnergy();
                 if (energy == 3) {
-                    energyObject = (Object.Instantiate(energy3) as Transform);
+                    energyObject = Object.Instantiate(energy3);
                 } else if (energy == 2) {
-                    energyObject = (Object.Instantiate(energy2) as Transform);
+                    energyObject = Object.Instantiate(energy2);
                 } else {
-                    energyObject = (Object.Instantiate(energy1) as Transform);
+                    energyObject = Object.Instantiate(energy1);
                 }
                 energyObject.parent = gameObject.transform.parent;
                 energyObject.localPosition = new Vector3(0f, 1.5f, GameFlow.LEVEL_CELL_SIZE * 0.52f);
