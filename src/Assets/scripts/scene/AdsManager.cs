@@ -129,7 +129,7 @@ public static class AdsManager{
 		AdsManager.showBanner();
 	}
 
-	public static void hideBannerIfSceneDownAllows(){
+	public static void hideBannerIfSceneDoesntAllow(){
 		if(SCENE_ALLOWS_BANNER){
 			return;
 		}

@@ -150,7 +150,7 @@ namespace scene
 		{
 			GameFlow.prompt = EPromptButtons.NONE;
 			showHidePromptAux(0, 0, GameAction.NONE, GameAction.CLOSE_PROMPT);
-			AdsManager.hideBannerIfSceneDownAllows();
+			AdsManager.hideBannerIfSceneDoesntAllow();
 		}
 	
 		private static void showHidePromptAux(int gems, int hints, GameAction action, GameAction actionOff)
