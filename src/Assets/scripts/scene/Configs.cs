@@ -482,22 +482,21 @@ namespace scene
         {
             checkConfigsInited(true);
             // First reset the selection.
-            saveString(ITEMS_SELECTED_NAME, String.Empty);
-            // Iterate the selection.
+            string items = String.Empty;
+            // Iterate the selection: every slot keeps its place, empty or not.
             for (int i = 0; i < levelObjects.Count; i++)
             {
                 model.LevelObject levelObject = levelObjects[i];
-                // every slot keeps its place, empty or not
-                string items = i > 0 ? loadString(ITEMS_SELECTED_NAME, String.Empty) + "," : String.Empty;
+                if (i > 0)
+                {
+                    items += ",";
+                }
                 if (levelObject != null)
                 {
-                    saveString(ITEMS_SELECTED_NAME, items + model.LevelObjectsInfos.getItemId(levelObject, false));
-                }
-                else
-                {
-                    saveString(ITEMS_SELECTED_NAME, items);
+                    items += model.LevelObjectsInfos.getItemId(levelObject, false);
                 }
             }
+            saveString(ITEMS_SELECTED_NAME, items);
         }
 
         internal static void setGemShopItemEnabled(string name)
