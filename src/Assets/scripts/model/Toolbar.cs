@@ -28,11 +28,7 @@ namespace model
 			levelObject.setToolbar(this);
 			levelObject.setX(-1);
 			levelObject.setY(-1);
-			levelObject.setActive(this.items.Count <= this.maxActiveItems);
-			if (!active)
-			{
-				levelObject.setActive(false);
-			}
+			levelObject.setActive(active && this.items.Count <= this.maxActiveItems);
 		}
 		public LevelObject getLastObject()
 		{
